@@ -50,7 +50,7 @@ namespace Terraria
             }
             else if (splashCounter <= 200)
             {
-                int num3 = 125 - splashCounter;
+                int num3 = 200 - splashCounter;
                 float num4 = ((float)num3 / 75f);
                 alph = (byte)(num4 * 255f);
             }

@@ -1,11 +1,294 @@
 using System;
+using System.IO;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 
 namespace Terraria
 {
 
     public partial class Main : Game
     {
+        // Colours whose channels sum to sectionHeight or less are rerolled as too dark.
+        public static int sectionHeight = 150;
+        // The alpha of randColor's colours: opaque.
+        public static int maxPlayers = 255;
+        public static Random rand = new Random();
+
+        // Splash: fades in over numArmorBody frames, which is also the count of armour bodies.
+        public static int numArmorBody = 75;
+        public static bool showSplash = true;
+        public static int splashCounter;
+        public static int fadeCounter;
+        public static Texture2D loTexture;
+        public static int screenWidth = 800;
+        public static int screenHeight = 600;
+        public static SpriteBatch spriteBatch;
+
+        // Cursor
+        public static float cursorAlpha;
+        public static int cursorColorDirection = 1;
+        public static Color mouseColor;
+        public static Color cursorColor;
+        public static float cursorScale;
+
+        // Weather
+        public static int cloudLimit;
+        public static float windSpeed;
+        public static float windSpeedSet;
+        public static float windSpeedSpeed;
+        public static float windSpeedTemp;
+        public static int dayRate = 1;
+        // 0 single player, 1 a client, 2 a server.
+        public static int netMode = 0;
+        public static bool gameMenu = true;
+        public static bool dayTime = true;
+        public static bool raining;
+        public static float cloudAlpha;
+        public static float cloudBGAlpha;
+        public static float cloudBGActive;
+        public static int numClouds;
+        public static int numCloudsTemp;
+        public static int weatherCounter;
+
+        // Background
+        public static bool drawToScreen = false;
+        public static bool ignoreErrors;
+        public RenderTarget2D backgroundTarget;
+        public RenderTarget2D backWaterTarget;
+
+        // The world
+        public static int maxTilesX = 4200;
+        public static int maxTilesY = 1200;
+        public static Tile[,] tile = new Tile[maxTilesX, maxTilesY];
+        public static int maxTileSets = 243;
+        public static int maxWallTypes = 88;
+        public static bool[] tileSolid = new bool[maxTileSets];
+        public static bool[] wallDungeon = new bool[maxWallTypes];
+        // The top row of the ground; above it is sky.
+        public static double worldSurface = 300.0;
+        public static int dungeonX;
+        public static int dungeonY;
+        // The last slot is a spare that NPC.NewNPC hands out only when every other slot is taken.
+        public static int maxNPCs = 200;
+        public static NPC[] npc = new NPC[maxNPCs + 1];
+        public static int maxChests = 1000;
+        public static Chest[] chest = new Chest[maxChests];
+
+        // Map: one render target covers textureMax x textureMax tiles.
+        public static bool mapEnabled = true;
+        public static int textureMax = 2048;
+        public static RenderTarget2D[,] mapTarget = new RenderTarget2D[maxTilesX / textureMax + 1, maxTilesY / textureMax + 1];
+        public static bool clearMap;
+        public static bool mapUnfinished;
+        public static bool mapReady;
+        public static int mapMinX;
+        public static int mapMaxX;
+        public static int mapMinY;
+        public static int mapMaxY;
+        public static int maxMapUpdates = 250000;
+        public static bool loadMap;
+        public static int loadMapLastX;
+        public static bool loadMapLock;
+        public static Texture2D magicPixel;
+        public static MapTile[,] map = new MapTile[maxTilesX, maxTilesY];
+
+        // Textures, loaded by Main.4.cs on first use.
+        public static int maxBackgrounds = 100;
+        public static Texture2D[] backgroundTexture = new Texture2D[maxBackgrounds];
+        public static bool[] backgroundLoaded = new bool[maxBackgrounds];
+        public static int[] backgroundWidth = new int[maxBackgrounds];
+        public static int[] backgroundHeight = new int[maxBackgrounds];
+        public static int maxNPCTypes = 300;
+        public static Texture2D[] npcTexture = new Texture2D[maxNPCTypes];
+        public static bool[] NPCLoaded = new bool[maxNPCTypes];
+        public static int maxProjectileTypes = 400;
+        public static Texture2D[] projectileTexture = new Texture2D[maxProjectileTypes];
+        public static bool[] projectileLoaded = new bool[maxProjectileTypes];
+        public static int maxGoreTypes = 500;
+        public static Texture2D[] goreTexture = new Texture2D[maxGoreTypes];
+        public static bool[] goreLoaded = new bool[maxGoreTypes];
+        public static Texture2D[] wallTexture = new Texture2D[maxWallTypes];
+        public static bool[] wallLoaded = new bool[maxWallTypes];
+        public static Texture2D[] tileTexture = new Texture2D[maxTileSets];
+        public static bool[] tileSetsLoaded = new bool[maxTileSets];
+        public static int maxItemTypes = 1300;
+        public static Texture2D[] itemFlameTexture = new Texture2D[maxItemTypes];
+        public static bool[] itemFlameLoaded = new bool[maxItemTypes];
+        public static int maxWings = 30;
+        public static Texture2D[] wingsTexture = new Texture2D[maxWings];
+        public static bool[] wingsLoaded = new bool[maxWings];
+        public static int maxHair = 50;
+        public static Texture2D[] playerHairTexture = new Texture2D[maxHair];
+        public static Texture2D[] playerHairAltTexture = new Texture2D[maxHair];
+        public static bool[] hairLoaded = new bool[maxHair];
+        public static int numArmorHead = 110;
+        public static Texture2D[] armorHeadTexture = new Texture2D[numArmorHead];
+        public static bool[] armorHeadLoaded = new bool[numArmorHead];
+        public static Texture2D[] armorBodyTexture = new Texture2D[numArmorBody];
+        public static Texture2D[] femaleBodyTexture = new Texture2D[numArmorBody];
+        public static Texture2D[] armorArmTexture = new Texture2D[numArmorBody];
+        public static bool[] armorBodyLoaded = new bool[numArmorBody];
+        public static int numArmorLegs = 65;
+        public static Texture2D[] armorLegTexture = new Texture2D[numArmorLegs];
+        public static bool[] armorLegsLoaded = new bool[numArmorLegs];
+
+        static Main()
+        {
+            for (int i = 0; i < npc.Length; i++)
+            {
+                npc[i] = new NPC();
+            }
+            // The ground, the dungeon brick, temple brick, spikes, the closed door and the dart trap.
+            foreach (int type in new int[] { WorldGen.groundType, WorldGen.dungeonBrickType, 226, 232, 10, 137 })
+            {
+                tileSolid[type] = true;
+            }
+            wallDungeon[7] = true;
+            wallDungeon[8] = true;
+            wallDungeon[9] = true;
+        }
+
+        public Main()
+        {
+            GraphicsDeviceManager graphics = new GraphicsDeviceManager(this);
+            graphics.PreferredBackBufferWidth = screenWidth;
+            graphics.PreferredBackBufferHeight = screenHeight;
+            Content.RootDirectory = "Content";
+        }
+
+        protected override void Initialize()
+        {
+            WorldGen.generateWorld();
+            for (int x = 0; x < maxTilesX; x++)
+            {
+                for (int y = 0; y < maxTilesY; y++)
+                {
+                    map[x, y] = new MapTile(tile[x, y]);
+                }
+            }
+            mapMinX = 0;
+            mapMinY = 0;
+            mapMaxX = maxTilesX;
+            mapMaxY = maxTilesY;
+            clearMap = true;
+            loadMap = true;
+            mouseColor = randColor();
+            // The world is on screen, so the weather moves.
+            gameMenu = false;
+            base.Initialize();
+        }
+
+        protected override void LoadContent()
+        {
+            spriteBatch = new SpriteBatch(GraphicsDevice);
+            loTexture = Content.Load<Texture2D>("Images" + Path.DirectorySeparatorChar + "Logo");
+            magicPixel = Content.Load<Texture2D>("Images" + Path.DirectorySeparatorChar + "MagicPixel");
+            backgroundTarget = new RenderTarget2D(GraphicsDevice, screenWidth, screenHeight);
+            backWaterTarget = new RenderTarget2D(GraphicsDevice, screenWidth, screenHeight);
+        }
+
+        protected override void Update(GameTime gameTime)
+        {
+            if (Keyboard.GetState().IsKeyDown(Keys.Escape))
+            {
+                QuitGame();
+            }
+            CursorColor();
+            UpdateWeather();
+            base.Update(gameTime);
+        }
+
+        protected override void Draw(GameTime gameTime)
+        {
+            if (showSplash)
+            {
+                DrawSplash(gameTime);
+                return;
+            }
+            RenderBackground();
+            DrawToMap();
+            GraphicsDevice.Clear(Color.Black);
+            spriteBatch.Begin();
+            if (drawToScreen)
+            {
+                DrawBackground();
+                drawWaters(true);
+            }
+            else
+            {
+                spriteBatch.Draw(backgroundTarget, Vector2.Zero, Color.White);
+                spriteBatch.Draw(backWaterTarget, Vector2.Zero, Color.White);
+            }
+            if (mapReady)
+            {
+                // The whole world fits the screen's width.
+                float scale = (float)screenWidth / maxTilesX;
+                for (int i = 0; i < mapTarget.GetLength(0); i++)
+                {
+                    for (int j = 0; j < mapTarget.GetLength(1); j++)
+                    {
+                        spriteBatch.Draw(mapTarget[i, j], new Vector2(i * textureMax * scale, j * textureMax * scale), null, Color.White, 0f, Vector2.Zero, scale, SpriteEffects.None, 0f);
+                    }
+                }
+            }
+            MouseState mouse = Mouse.GetState();
+            spriteBatch.Draw(magicPixel, new Vector2(mouse.X, mouse.Y), null, cursorColor, 0f, Vector2.Zero, 8f * cursorScale, SpriteEffects.None, 0f);
+            spriteBatch.End();
+            base.Draw(gameTime);
+        }
+
+        /// <summary>
+        /// The first background stretched over the screen.
+        /// </summary>
+        protected void DrawBackground()
+        {
+            LoadBackground(0);
+            spriteBatch.Draw(backgroundTexture[0], new Rectangle(0, 0, screenWidth, screenHeight), Color.White);
+        }
+
+        /// <summary>
+        /// Draws each tile's liquid as a block filled to its level, at the map view's scale; bg
+        /// draws the layer behind the tiles, at half strength.
+        /// </summary>
+        protected void drawWaters(bool bg)
+        {
+            float scale = (float)screenWidth / maxTilesX;
+            float size = Math.Max(1f, scale);
+            for (int i = 0; i < maxTilesX; i++)
+            {
+                for (int j = 0; j < maxTilesY; j++)
+                {
+                    Tile t = tile[i, j];
+                    if (t.liquid > 0)
+                    {
+                        Color color = t.lava() ? MapTile.lavaColor : MapTile.waterColor;
+                        if (bg)
+                        {
+                            color *= 0.5f;
+                        }
+                        float height = Math.Max(1f, scale * t.liquid / 255f);
+                        Vector2 position = new Vector2(i * scale, (j + 1) * scale - height);
+                        spriteBatch.Draw(magicPixel, position, null, color, 0f, Vector2.Zero, new Vector2(size, height), SpriteEffects.None, 0f);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Makes map texture (i, j) when it is missing or its contents were lost, and returns
+        /// whether it can be drawn to.
+        /// </summary>
+        protected bool checkMap(int i, int j)
+        {
+            if (mapTarget[i, j] == null || mapTarget[i, j].IsContentLost)
+            {
+                // DrawToMap draws only changed tiles, so a texture keeps what earlier frames drew.
+                mapTarget[i, j] = new RenderTarget2D(GraphicsDevice, textureMax, textureMax, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+            }
+            return !mapTarget[i, j].IsContentLost;
+        }
+
         /// <summary>
         /// 退出程序
         /// </summary>

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
@@ -7,6 +8,362 @@ namespace Terraria
 {
 	partial class WorldGen
 	{
+		public static Random genRand = new Random();
+		public static int groundType = 1;
+		public static int dungeonBrickType = 41;
+		// The temple's bounds and room count, saved by makeTemple for templePart2.
+		public static int tLeft;
+		public static int tRight;
+		public static int tTop;
+		public static int tBottom;
+		public static int tRooms;
+		public static int dWallCount;
+		public static bool dWallBroke;
+		// The dungeon entrance's room sizes.
+		public static double dxStrength1;
+		public static double dyStrength1;
+		public static double dxStrength2;
+		public static double dyStrength2;
+		public static int dMinY;
+		public static int[] DPlatX = new int[300];
+		public static int[] DPlatY = new int[300];
+		public static int numDPlats;
+
+		/// <summary>
+		/// Makes the world: solid ground from the surface down, the temple deep in it and the
+		/// dungeon entrance on the surface.
+		/// </summary>
+		public static void generateWorld()
+		{
+			for (int x = 0; x < Main.maxTilesX; x++)
+			{
+				for (int y = 0; y < Main.maxTilesY; y++)
+				{
+					Main.tile[x, y] = new Tile();
+					if (y >= Main.worldSurface)
+					{
+						Main.tile[x, y].active(true);
+						Main.tile[x, y].type = (byte)WorldGen.groundType;
+					}
+				}
+			}
+			// The rooms run down and sideways from this point, a few hundred tiles at most, so the
+			// temple and its margin stay inside the world.
+			WorldGen.makeTemple(Main.maxTilesX / 2, (int)(Main.worldSurface + Main.maxTilesY) / 2 - 150);
+			WorldGen.templePart2();
+			WorldGen.dxStrength1 = (double)WorldGen.genRand.Next(25, 40);
+			WorldGen.dyStrength1 = (double)WorldGen.genRand.Next(20, 30);
+			WorldGen.dxStrength2 = (double)WorldGen.genRand.Next(35, 50);
+			WorldGen.dyStrength2 = (double)WorldGen.genRand.Next(10, 15);
+			int dungeonX = 250;
+			if (WorldGen.genRand.Next(2) == 0)
+			{
+				dungeonX = Main.maxTilesX - 250;
+			}
+			WorldGen.DungeonEnt(dungeonX, (int)Main.worldSurface, WorldGen.dungeonBrickType, WorldGen.genRand.Next(7, 10));
+		}
+
+		/// <summary>
+		/// True if the tile is active and of a solid type.
+		/// </summary>
+		public static bool SolidTile(int x, int y)
+		{
+			return Main.tile[x, y].active() && Main.tileSolid[Main.tile[x, y].type];
+		}
+
+		/// <summary>
+		/// Gives a tile that has no wall the wall type; mute is for a sound, which is not here.
+		/// </summary>
+		public static void PlaceWall(int x, int y, int type, bool mute)
+		{
+			if (Main.tile[x, y].wall == 0)
+			{
+				Main.tile[x, y].wall = (byte)type;
+			}
+		}
+
+		/// <summary>
+		/// Places a tile, or the whole object that the type makes, only where every cell is empty
+		/// and what holds it is solid; otherwise nothing changes. Each cell gets the type and the
+		/// frames of its column and row in the style. mute and plr are for a sound and a player,
+		/// neither of which is here.
+		/// </summary>
+		public static void PlaceTile(int x, int y, int type, bool mute, bool forced, int plr, int style)
+		{
+			int left = x;
+			int top = y;
+			int width = 1;
+			int height = 1;
+			bool onFloor = true;
+			if (type == 10)
+			{
+				// A door stands between solid tiles: (x, y) is its top cell under a solid tile,
+				// else its bottom cell.
+				height = 3;
+				onFloor = false;
+				if (!WorldGen.SolidTile(x, y - 1))
+				{
+					top = y - 2;
+				}
+				if (!WorldGen.SolidTile(x, top - 1) || !WorldGen.SolidTile(x, top + 3))
+				{
+					return;
+				}
+			}
+			else if (type == 237 || type == 14)
+			{
+				width = 3;
+				height = 2;
+				left = x - 1;
+				top = y - 1;
+			}
+			else if (type == 105)
+			{
+				width = 2;
+				height = 3;
+				top = y - 2;
+			}
+			else if (type == 18)
+			{
+				width = 2;
+			}
+			else if (type == 21)
+			{
+				width = 2;
+				height = 2;
+				top = y - 1;
+			}
+			else if (type == 15)
+			{
+				height = 2;
+				top = y - 1;
+			}
+			else
+			{
+				onFloor = false;
+			}
+			for (int i = left; i < left + width; i++)
+			{
+				if (onFloor && !WorldGen.SolidTile(i, top + height))
+				{
+					return;
+				}
+				for (int j = top; j < top + height; j++)
+				{
+					if (Main.tile[i, j].active() && !forced)
+					{
+						return;
+					}
+				}
+			}
+			for (int i = 0; i < width; i++)
+			{
+				for (int j = 0; j < height; j++)
+				{
+					Tile tile = Main.tile[left + i, top + j];
+					tile.active(true);
+					tile.type = (byte)type;
+					tile.frameX = (short)((style * width + i) * 18);
+					tile.frameY = (short)(j * 18);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Walks from templePath toward the destination a tile at a time, clearing a brush around
+		/// each step into open temple, and returns the destination once it stands on it.
+		/// </summary>
+		public static Vector2 templePather(Vector2 templePath, int destX, int destY)
+		{
+			int x = (int)templePath.X;
+			int y = (int)templePath.Y;
+			int brush = 2;
+			while (true)
+			{
+				for (int i = x - brush; i <= x + brush; i++)
+				{
+					for (int j = y - brush; j <= y + brush; j++)
+					{
+						Main.tile[i, j].active(false);
+						Main.tile[i, j].liquid = 0;
+						Main.tile[i, j].wall = 87;
+					}
+				}
+				if (x == destX && y == destY)
+				{
+					return new Vector2((float)x, (float)y);
+				}
+				x += Math.Sign(destX - x);
+				y += Math.Sign(destY - y);
+			}
+		}
+
+		/// <summary>
+		/// A tile that is neither temple brick nor temple wall, with temple wall within 3 tiles,
+		/// becomes temple brick, so tunnels that left the rooms get a brick hull.
+		/// </summary>
+		public static void outerTempled(int x, int y)
+		{
+			if ((Main.tile[x, y].active() && Main.tile[x, y].type == 226) || Main.tile[x, y].wall == 87)
+			{
+				return;
+			}
+			for (int i = x - 3; i <= x + 3; i++)
+			{
+				for (int j = y - 3; j <= y + 3; j++)
+				{
+					if (Main.tile[i, j].wall == 87)
+					{
+						Main.tile[x, y].active(true);
+						Main.tile[x, y].type = 226;
+						Main.tile[x, y].liquid = 0;
+						Main.tile[x, y].slope(0);
+						Main.tile[x, y].halfBrick(false);
+						return;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Temple brick with fewer than two temple-brick neighbours on its four sides is removed,
+		/// leaving the temple wall behind.
+		/// </summary>
+		public static void templeCleaner(int x, int y)
+		{
+			if (!Main.tile[x, y].active() || Main.tile[x, y].type != 226)
+			{
+				return;
+			}
+			int neighbours = 0;
+			if (Main.tile[x - 1, y].active() && Main.tile[x - 1, y].type == 226)
+			{
+				neighbours++;
+			}
+			if (Main.tile[x + 1, y].active() && Main.tile[x + 1, y].type == 226)
+			{
+				neighbours++;
+			}
+			if (Main.tile[x, y - 1].active() && Main.tile[x, y - 1].type == 226)
+			{
+				neighbours++;
+			}
+			if (Main.tile[x, y + 1].active() && Main.tile[x, y + 1].type == 226)
+			{
+				neighbours++;
+			}
+			if (neighbours < 2)
+			{
+				Main.tile[x, y].active(false);
+				Main.tile[x, y].wall = 87;
+			}
+		}
+
+		/// <summary>
+		/// From an open temple tile down to the floor: a pressure plate on it, wired to a dart
+		/// trap made of the nearest temple brick on the plate's row, within 40 tiles. False, with
+		/// nothing changed, when there is no floor, the plate's cell is taken or no brick is near.
+		/// </summary>
+		public static bool mayanTrap(int x, int y)
+		{
+			int plateY = y;
+			while (!WorldGen.SolidTile(x, plateY + 1))
+			{
+				plateY++;
+				if (plateY + 1 >= Main.maxTilesY)
+				{
+					return false;
+				}
+			}
+			if (Main.tile[x, plateY].active())
+			{
+				return false;
+			}
+			int side = 1;
+			if (WorldGen.genRand.Next(2) == 0)
+			{
+				side = -1;
+			}
+			int trapX = -1;
+			for (int k = 0; k < 2 && trapX < 0; k++)
+			{
+				for (int i = 1; i <= 40; i++)
+				{
+					Tile tile = Main.tile[x + side * i, plateY];
+					if (tile.active() && tile.type == 226)
+					{
+						trapX = x + side * i;
+						break;
+					}
+				}
+				if (trapX < 0)
+				{
+					side = -side;
+				}
+			}
+			if (trapX < 0)
+			{
+				return false;
+			}
+			Main.tile[x, plateY].active(true);
+			Main.tile[x, plateY].type = 135;
+			Main.tile[x, plateY].frameX = 0;
+			Main.tile[x, plateY].frameY = 0;
+			// A trap left of the plate faces right (frameX 18), one right of it faces left (0).
+			Main.tile[trapX, plateY].type = 137;
+			Main.tile[trapX, plateY].frameX = (short)(side < 0 ? 18 : 0);
+			Main.tile[trapX, plateY].frameY = 0;
+			for (int i = Math.Min(x, trapX); i <= Math.Max(x, trapX); i++)
+			{
+				Main.tile[i, plateY].wire(true);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Down from (x, y) to the floor, a chest of that style holding contain; with
+		/// notNearOtherChests, not within 25 tiles of another chest.
+		/// </summary>
+		public static bool AddBuriedChest(int x, int y, int contain, bool notNearOtherChests, int style)
+		{
+			int floorY = y;
+			while (!Main.tile[x, floorY + 1].active())
+			{
+				floorY++;
+				if (floorY + 1 >= Main.maxTilesY)
+				{
+					return false;
+				}
+			}
+			int index = -1;
+			for (int i = Main.maxChests - 1; i >= 0; i--)
+			{
+				Chest other = Main.chest[i];
+				if (other == null)
+				{
+					index = i;
+				}
+				else if (notNearOtherChests && Math.Abs(other.x - x) < 25 && Math.Abs(other.y - floorY) < 25)
+				{
+					return false;
+				}
+			}
+			if (index < 0)
+			{
+				return false;
+			}
+			WorldGen.PlaceTile(x, floorY, 21, true, false, -1, style);
+			if (!Main.tile[x, floorY].active() || Main.tile[x, floorY].type != 21)
+			{
+				return false;
+			}
+			Main.chest[index] = new Chest();
+			Main.chest[index].x = x;
+			Main.chest[index].y = floorY - 1;
+			Main.chest[index].item[0] = contain;
+			return true;
+		}
+
 		public static void makeTemple(int x, int y)
 		{
 			Rectangle[] array = new Rectangle[40];

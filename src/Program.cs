@@ -1,0 +1,10 @@
+namespace Terraria
+{
+    public static class Program
+    {
+        public static void Main()
+        {
+            using (var main = new Main()) main.Run();
+        }
+    }
+}
