@@ -335,6 +335,7 @@ namespace Terraria
 					return false;
 				}
 			}
+			// index ends on the first free slot; the loop also looks at every chest for the distance.
 			int index = -1;
 			for (int i = Main.maxChests - 1; i >= 0; i--)
 			{

@@ -15,18 +15,18 @@ namespace GameTests
         public Color color() { return randColor(); }
         public void background() { RenderBackground(); }
         public void drawMap() { DrawToMap(); }
-        public void background(int i) { LoadBackground(i); }
-        public void npc(int i) { LoadNPC(i); }
-        public void projectile(int i) { LoadProjectile(i); }
-        public void gore(int i) { LoadGore(i); }
-        public void wall(int i) { LoadWall(i); }
-        public void tiles(int i) { LoadTiles(i); }
-        public void itemFlames(int i) { LoadItemFlames(i); }
-        public void wings(int i) { LoadWings(i); }
-        public void hair(int i) { LoadHair(i); }
-        public void armorHead(int i) { LoadArmorHead(i); }
-        public void armorBody(int i) { LoadArmorBody(i); }
-        public void armorLegs(int i) { LoadArmorLegs(i); }
+        public void loadBackground(int i) { LoadBackground(i); }
+        public void loadNpc(int i) { LoadNPC(i); }
+        public void loadProjectile(int i) { LoadProjectile(i); }
+        public void loadGore(int i) { LoadGore(i); }
+        public void loadWall(int i) { LoadWall(i); }
+        public void loadTiles(int i) { LoadTiles(i); }
+        public void loadItemFlames(int i) { LoadItemFlames(i); }
+        public void loadWings(int i) { LoadWings(i); }
+        public void loadHair(int i) { LoadHair(i); }
+        public void loadArmorHead(int i) { LoadArmorHead(i); }
+        public void loadArmorBody(int i) { LoadArmorBody(i); }
+        public void loadArmorLegs(int i) { LoadArmorLegs(i); }
     }
 
     // One game for every test: it generates the world (from a fixed seed) and opens the window.

@@ -277,19 +277,19 @@ namespace GameTests
         [Fact]
         public void loadersLoadTheirFilesOnce()
         {
-            game.background(-1);
-            game.background(0);
-            game.npc(0);
-            game.projectile(0);
-            game.gore(0);
-            game.wall(0);
-            game.tiles(0);
-            game.itemFlames(0);
-            game.wings(0);
-            game.hair(0);
-            game.armorHead(0);
-            game.armorBody(0);
-            game.armorLegs(0);
+            game.loadBackground(-1);
+            game.loadBackground(0);
+            game.loadNpc(0);
+            game.loadProjectile(0);
+            game.loadGore(0);
+            game.loadWall(0);
+            game.loadTiles(0);
+            game.loadItemFlames(0);
+            game.loadWings(0);
+            game.loadHair(0);
+            game.loadArmorHead(0);
+            game.loadArmorBody(0);
+            game.loadArmorLegs(0);
             Assert.Equal(4, Main.backgroundWidth[0]);
             Assert.Equal(4, Main.backgroundHeight[0]);
             Texture2D[][] loaded = { Main.backgroundTexture, Main.npcTexture, Main.projectileTexture, Main.goreTexture, Main.wallTexture, Main.tileTexture, Main.itemFlameTexture, Main.wingsTexture, Main.playerHairTexture, Main.playerHairAltTexture, Main.armorHeadTexture, Main.armorBodyTexture, Main.femaleBodyTexture, Main.armorArmTexture, Main.armorLegTexture };
@@ -305,15 +305,15 @@ namespace GameTests
             // A loaded texture is not loaded again, but an NPC's is when it went missing.
             Main.wallTexture[0] = null;
             Main.npcTexture[0] = null;
-            game.wall(0);
-            game.npc(0);
+            game.loadWall(0);
+            game.loadNpc(0);
             Assert.Null(Main.wallTexture[0]);
             Assert.NotNull(Main.npcTexture[0]);
             // A missing flame is passed over, and hair 1 would need the missing file Player_Hair_2.
-            game.itemFlames(7);
+            game.loadItemFlames(7);
             Assert.True(Main.itemFlameLoaded[7]);
             Assert.Null(Main.itemFlameTexture[7]);
-            Assert.ThrowsAny<Exception>(() => game.hair(1));
+            Assert.ThrowsAny<Exception>(() => game.loadHair(1));
         }
 
         private class Vector3Comparer : System.Collections.Generic.IEqualityComparer<Vector3>
