@@ -155,6 +155,14 @@ namespace Terraria
             graphics.PreferredBackBufferWidth = screenWidth;
             graphics.PreferredBackBufferHeight = screenHeight;
             Content.RootDirectory = "Content";
+            // Every key press raises KeyDown, so a tap shorter than a frame still quits.
+            Window.KeyDown += (sender, e) =>
+            {
+                if (e.Key == Keys.Escape)
+                {
+                    QuitGame();
+                }
+            };
         }
 
         protected override void Initialize()
@@ -190,10 +198,6 @@ namespace Terraria
 
         protected override void Update(GameTime gameTime)
         {
-            if (Keyboard.GetState().IsKeyDown(Keys.Escape))
-            {
-                QuitGame();
-            }
             CursorColor();
             UpdateWeather();
             base.Update(gameTime);

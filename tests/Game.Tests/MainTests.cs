@@ -37,15 +37,15 @@ namespace GameTests
             game.RunOneFrame();
             Assert.True(Main.mapReady);
 
-            // The program itself: its window opens, and Escape ends it through QuitGame.
+            // The program itself: its window opens, and a tap of Escape ends it through QuitGame,
+            // also after the splash, when a frame takes longer than the tap.
             string dll = Path.Combine(AppContext.BaseDirectory, "Game.dll");
             using var process = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\"") { WorkingDirectory = AppContext.BaseDirectory });
             string window = run("xdotool", "search --sync --pid " + process.Id).Trim().Split('\n')[0];
             Assert.NotEqual("", window);
-            Assert.False(process.WaitForExit(3000));
-            run("xdotool", "windowfocus " + window + " keydown Escape");
+            Assert.False(process.WaitForExit(10000));
+            run("xdotool", "windowfocus --sync " + window + " key Escape");
             bool exited = process.WaitForExit(30000);
-            run("xdotool", "keyup Escape");
             if (!exited)
             {
                 process.Kill();
