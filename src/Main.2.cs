@@ -38,7 +38,7 @@ namespace Terraria
             splashCounter++;
             Color color = Color.White;
             byte alph = 0;
-            if (splashCounter <= numArmorBody)
+            if (splashCounter <= 75)
             {
                 // Alpha rises by 255/75 per frame while fading in.
                 float num = ((float)splashCounter / 75f);
@@ -58,7 +58,7 @@ namespace Terraria
             {
                 // After frame 200 the splash ends and the next fade starts from this counter.
                 showSplash = false;
-                fadeCounter = numArmorBody;
+                fadeCounter = 75;
             }
             // All four channels are equal, so the image dims evenly toward the black clear colour.
             color = new Color(alph, alph, alph, alph);

@@ -15,8 +15,9 @@ namespace Terraria
         public static int maxPlayers = 255;
         public static Random rand = new Random();
 
-        // Splash: fades in over numArmorBody frames, which is also the count of armour bodies.
+        // The count of armour bodies.
         public static int numArmorBody = 75;
+        // Splash: fades in over 75 frames.
         public static bool showSplash = true;
         public static int splashCounter;
         public static int fadeCounter;

@@ -801,7 +801,7 @@ namespace Terraria
 			num57 -= 10;
 			num58 += 10;
 			// outerTempled runs in several sweep orders so its effect spreads from every
-			// direction; the second sweep only covers rows above num58 / 2.
+			// direction.
 			for (int num60 = num55; num60 < num56; num60++)
 			{
 				for (int num61 = num57; num61 < num58; num61++)
@@ -811,7 +811,7 @@ namespace Terraria
 			}
 			for (int num62 = num56; num62 >= num55; num62--)
 			{
-				for (int num63 = num57; num63 < num58 / 2; num63++)
+				for (int num63 = num57; num63 < num58; num63++)
 				{
 					WorldGen.outerTempled(num62, num63);
 				}
@@ -1236,8 +1236,6 @@ namespace Terraria
 			num6 = (float)num5 * 1.25f;
 			num6 *= 1f + (float)WorldGen.genRand.Next(-25, 36) * 0.01f;
 			num7 = 0;
-			// This statue loop has no give-up check on num7, so it ends only when enough statues
-			// succeed.
 			while (num6 > 0f)
 			{
 				num7++;
@@ -1266,6 +1264,10 @@ namespace Terraria
 							num6 -= 1f;
 						}
 					}
+				}
+				if (num7 > 10000)
+				{
+					break;
 				}
 			}
 			num6 = (float)num5 * 1.35f;

@@ -62,6 +62,8 @@ namespace GameTests
             Main.showSplash = true;
             Main.splashCounter = 0;
             Main.fadeCounter = 0;
+            // The fade takes 75 frames, whatever the count of armour bodies.
+            Main.numArmorBody = 100;
             var seen = new int[202];
             for (int frame = 1; frame <= 201; frame++)
             {
@@ -76,6 +78,7 @@ namespace GameTests
             }
             game.GraphicsDevice.SetRenderTarget(null);
             target.Dispose();
+            Main.numArmorBody = 75;
             var expected = new[] { 85, 170, 255, 255, 255, 170, 85, 0 };
             for (int i = 0; i < expected.Length; i++)
             {

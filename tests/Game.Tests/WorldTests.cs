@@ -70,6 +70,30 @@ namespace GameTests
                 Assert.Equal(21, Main.tile[chest.x + 1, chest.y + 1].type);
             }
             Assert.True(Main.tileSolid[232]);
+
+            // Rooms with no floor give no statue spot: the statue loop gives up like the others.
+            clear(450, 50, 20);
+            for (int x = 450; x < 470; x++)
+            {
+                for (int y = 50; y < 70; y++)
+                {
+                    Main.tile[x, y].wall = 87;
+                }
+            }
+            int rooms = WorldGen.tRooms;
+            WorldGen.tLeft = 450;
+            WorldGen.tRight = 470;
+            WorldGen.tTop = 50;
+            WorldGen.tBottom = 60;
+            WorldGen.tRooms = 4;
+            bool ended = System.Threading.Tasks.Task.Run(WorldGen.templePart2).Wait(30000);
+            WorldGen.tLeft = left;
+            WorldGen.tRight = right;
+            WorldGen.tTop = top;
+            WorldGen.tBottom = bottom;
+            WorldGen.tRooms = rooms;
+            Assert.True(ended);
+            Assert.True(Main.tileSolid[232]);
         }
 
         [Fact]
