@@ -94,7 +94,7 @@ namespace Terraria
         public static Texture2D magicPixel;
         public static MapTile[,] map = new MapTile[maxTilesX, maxTilesY];
 
-        // Textures, loaded by Main.4.cs on first use.
+        // Textures, loaded by Main.WeatherAndLoaders.cs on first use.
         public static int maxBackgrounds = 100;
         public static Texture2D[] backgroundTexture = new Texture2D[maxBackgrounds];
         public static bool[] backgroundLoaded = new bool[maxBackgrounds];
