@@ -49,7 +49,7 @@ namespace Terraria
 				DrawBackground();
 			}
 			spriteBatch.End();
-			GraphicsDevice.SetRenderTarget((RenderTarget2D)null);
+			GraphicsDevice.SetRenderTarget(null);
 		}
 		/// <summary>
 		/// Draws to the map
@@ -75,11 +75,9 @@ namespace Terraria
 			}
 			if (clearMap)
 			{
-				int xTargets2 = maxTilesX / textureMax;
-				int yTargets2 = maxTilesY / textureMax;
-				for (int i = 0; i <= xTargets2; i++)
+				for (int i = 0; i <= xTargets; i++)
 				{
-					for (int j = 0; j <= yTargets2; j++)
+					for (int j = 0; j <= yTargets; j++)
 					{
 						GraphicsDevice.SetRenderTarget(mapTarget[i, j]);
 						GraphicsDevice.Clear(new Color(0, 0, 0, 0));
@@ -93,30 +91,30 @@ namespace Terraria
 			bool drawing = false;
 			int updates = 0;
 			mapUnfinished = false;
-			int lastMaxTileY = mapMinY;
-			int lastMinTileY = mapMinY;
-			int lastMaxTileY2 = mapMaxY;
-			int lastMinTileY2 = mapMaxY;
+			int firstPassMinY = mapMinY;
+			int secondPassMinY = mapMinY;
+			int firstPassMaxY = mapMaxY;
+			int secondPassMaxY = mapMaxY;
 			int passes = 1;
 			// When the dirty rows span two texture rows, the update runs as two passes split at
 			// textureMax, so a pass does not cross that boundary.
 			if (mapMinY / textureMax != mapMaxY / textureMax)
 			{
-				lastMaxTileY2 = textureMax;
-				lastMinTileY = textureMax;
+				firstPassMaxY = textureMax;
+				secondPassMinY = textureMax;
 				passes = 2;
 			}
 			for (int pass = 0; pass < passes; pass++)
 			{
 				if (pass == 0)
 				{
-					mapMinY = lastMaxTileY;
-					mapMaxY = lastMaxTileY2;
+					mapMinY = firstPassMinY;
+					mapMaxY = firstPassMaxY;
 				}
 				else if (pass == 1)
 				{
-					mapMinY = lastMinTileY;
-					mapMaxY = lastMinTileY2;
+					mapMinY = secondPassMinY;
+					mapMaxY = secondPassMaxY;
 				}
 				for (int i = mapMinX; i < mapMaxX; i++)
 				{
@@ -138,8 +136,8 @@ namespace Terraria
                                     loadMapLastX = i;
 								}
 								map[i, j].changed(false);
-								int x = (int) i / textureMax;
-								int y = (int) j / textureMax;
+								int x = i / textureMax;
+								int y = j / textureMax;
 								// The render target is switched only when the tile falls in a
 								// different texture, so tiles in the same texture share one
 								// Begin/End batch.
@@ -150,14 +148,14 @@ namespace Terraria
 									if (drawing)
 									{
 										spriteBatch.End();
-										GraphicsDevice.SetRenderTarget((RenderTarget2D)null);
+										GraphicsDevice.SetRenderTarget(null);
 									}
 									drawing = true;
 									GraphicsDevice.SetRenderTarget(mapTarget[x, y]);
 									spriteBatch.Begin();
 								}
-								int i2 = (int) (i - x * textureMax);
-								int j2 = (int) (j - y * textureMax);
+								int localX = i - x * textureMax;
+								int localY = j - y * textureMax;
 								Color newColor = map[i, j].getColor(j);
 								int width = 1;
 								int height = 1;
@@ -184,7 +182,7 @@ namespace Terraria
 										width++;
 									}
 								}
-								spriteBatch.Draw(magicPixel, new Vector2(i2, j2), new Rectangle(0, 0, width, height),
+								spriteBatch.Draw(magicPixel, new Vector2(localX, localY), new Rectangle(0, 0, width, height),
 												 newColor, 0, new Vector2(), 1, SpriteEffects.None, 0f);
 							}
 						}
@@ -195,13 +193,13 @@ namespace Terraria
 			// skipped by the changed check.
 			for (int m = 0; m < Map.numUpdateTile; m++)
 			{
-				int i3 = Map.updateTileX[m];
-				int j3 = Map.updateTileY[m];
-				if (map[i3, j3] != null && map[i3, j3].changed())
+				int tileX = Map.updateTileX[m];
+				int tileY = Map.updateTileY[m];
+				if (map[tileX, tileY] != null && map[tileX, tileY].changed())
 				{
-					map[i3, j3].changed(false);
-					int x = (int)i3 / textureMax;
-					int y = (int)j3 / textureMax;
+					map[tileX, tileY].changed(false);
+					int x = tileX / textureMax;
+					int y = tileY / textureMax;
 					if (x != lastMapX || y != lastMapY)
 					{
 						lastMapX = x;
@@ -215,11 +213,11 @@ namespace Terraria
 						GraphicsDevice.SetRenderTarget(mapTarget[x, y]);
 						spriteBatch.Begin();
 					}
-					int i4 = (int)(i3 - x * textureMax);
-					int j4 = (int)(j3 - y * textureMax);
-					Color newColor2 = map[i3, j3].getColor(j3);
-					spriteBatch.Draw(magicPixel, new Vector2(i4, j4), new Rectangle(0, 0, 1, 1),
-									 newColor2, 0, new Vector2(), 1, SpriteEffects.None, 0f);
+					int localX = tileX - x * textureMax;
+					int localY = tileY - y * textureMax;
+					Color newColor = map[tileX, tileY].getColor(tileY);
+					spriteBatch.Draw(magicPixel, new Vector2(localX, localY), new Rectangle(0, 0, 1, 1),
+									 newColor, 0, new Vector2(), 1, SpriteEffects.None, 0f);
 				}
 			}
 			Map.numUpdateTile = 0;

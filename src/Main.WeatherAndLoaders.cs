@@ -68,14 +68,14 @@ namespace Terraria
 				}
 				// The wind target range widens with cloudAlpha: 0.3 when it is 0, 0.8 when it is
 				// 1.
-				float num = 0.3f + 0.5f * cloudAlpha;
-				if (windSpeedTemp < -num)
+				float maxWind = 0.3f + 0.5f * cloudAlpha;
+				if (windSpeedTemp < -maxWind)
 				{
-					windSpeedTemp = -num;
+					windSpeedTemp = -maxWind;
 				}
-				if (windSpeedTemp > num)
+				if (windSpeedTemp > maxWind)
 				{
-					windSpeedTemp = num;
+					windSpeedTemp = maxWind;
 				}
 				if (rand.Next(60) == 0)
 				{

@@ -21,7 +21,7 @@ namespace Terraria
         public static bool showSplash = true;
         public static int splashCounter;
         public static int fadeCounter;
-        public static Texture2D loTexture;
+        public static Texture2D logoTexture;
         public static int screenWidth = 800;
         public static int screenHeight = 600;
         public static SpriteBatch spriteBatch;
@@ -191,7 +191,7 @@ namespace Terraria
         protected override void LoadContent()
         {
             spriteBatch = new SpriteBatch(GraphicsDevice);
-            loTexture = Content.Load<Texture2D>("Images" + Path.DirectorySeparatorChar + "Logo");
+            logoTexture = Content.Load<Texture2D>("Images" + Path.DirectorySeparatorChar + "Logo");
             magicPixel = Content.Load<Texture2D>("Images" + Path.DirectorySeparatorChar + "MagicPixel");
             backgroundTarget = new RenderTarget2D(GraphicsDevice, screenWidth, screenHeight);
             backWaterTarget = new RenderTarget2D(GraphicsDevice, screenWidth, screenHeight);
@@ -306,18 +306,18 @@ namespace Terraria
         /// </summary>
         protected Color randColor()
         {
-            var c = 0;//红颜色
-            var i = 0;//绿颜色
-            var j = 0;//蓝颜色
+            var red = 0;
+            var green = 0;
+            var blue = 0;
             //三色之和不超过 sectionHeight 时重新取值，以排除过暗的颜色
-            while (c + j + i <= sectionHeight)
+            while (red + blue + green <= sectionHeight)
             {
-                c = rand.Next(256);
-                i = rand.Next(256);
-                j = rand.Next(256);
+                red = rand.Next(256);
+                green = rand.Next(256);
+                blue = rand.Next(256);
             }
             // The alpha channel is taken from maxPlayers.
-            return new Color(c, i, j, maxPlayers);
+            return new Color(red, green, blue, maxPlayers);
         }
 
         /// <summary>
@@ -338,8 +338,6 @@ namespace Terraria
             }
             else
             {
-                var h = Hue;
-
                 double t2;
 
                 if (Luminosity < 0.5)
@@ -356,9 +354,9 @@ namespace Terraria
                 // The red and blue hues are offset by one third of the circle. For hue 0,
                 // saturation 1 and lightness 0.5, t1 is 0 and t2 is 1, which gives pure red (255,
                 // 0, 0).
-                double tR = h + (1d / 3d);
-                double tG = h;
-                double tB = h - (1d / 3d);
+                double tR = Hue + (1d / 3d);
+                double tG = Hue;
+                double tB = Hue - (1d / 3d);
 
                 tR = hue2rgb(tR, t1, t2);
                 tG = hue2rgb(tG, t1, t2);
@@ -394,9 +392,9 @@ namespace Terraria
         /// </summary>
         public static Vector3 rgbToHsl(Color newColor)
         {
-            float R = (float)newColor.R;
-            float G = (float)newColor.G;
-            float B = (float)newColor.B;
+            float R = newColor.R;
+            float G = newColor.G;
+            float B = newColor.B;
 
             R /= 255f;
             G /= 255f;
