@@ -26,8 +26,8 @@ namespace Terraria
 			double roomWidth = WorldGen.dxStrength1;
 			double roomHeight = WorldGen.dyStrength1;
 			Vector2 position;
-			position.X = (float)i;
-			position.Y = (float)j - (float)roomHeight / 2f;
+			position.X = i;
+			position.Y = j - (float)roomHeight / 2f;
 			WorldGen.dMinY = (int)position.Y;
 			// The second room and the slope are built toward the map centre: +1 from the left
 			// half, -1 from the right half.
@@ -38,10 +38,10 @@ namespace Terraria
 			}
 			// Outer shell bounds: 0.6 of the size plus a random 2-4 tile margin, with extra depth
 			// (8-15) below. With roomWidth 60 and X 500, left falls between 460 and 462.
-			int left = (int)((double)position.X - roomWidth * 0.6000000238418579 - (double)((float)WorldGen.genRand.Next(2, 5)));
-			int right = (int)((double)position.X + roomWidth * 0.6000000238418579 + (double)((float)WorldGen.genRand.Next(2, 5)));
-			int top = (int)((double)position.Y - roomHeight * 0.6000000238418579 - (double)((float)WorldGen.genRand.Next(2, 5)));
-			int bottom = (int)((double)position.Y + roomHeight * 0.6000000238418579 + (double)((float)WorldGen.genRand.Next(8, 16)));
+			int left = (int)(position.X - roomWidth * 0.6f - WorldGen.genRand.Next(2, 5));
+			int right = (int)(position.X + roomWidth * 0.6f + WorldGen.genRand.Next(2, 5));
+			int top = (int)(position.Y - roomHeight * 0.6f - WorldGen.genRand.Next(2, 5));
+			int bottom = (int)(position.Y + roomHeight * 0.6f + WorldGen.genRand.Next(8, 16));
 			if (left < 0)
 			{
 				left = 0;
@@ -65,7 +65,7 @@ namespace Terraria
 				for (int n = top; n < bottom; n++)
 				{
 					Main.tile[m, n].liquid = 0;
-					if ((int)Main.tile[m, n].wall != wallType)
+					if (Main.tile[m, n].wall != wallType)
 					{
 						Main.tile[m, n].wall = 0;
 						if (m > left + 1 && m < right - 2 && n > top + 1 && n < bottom - 2)
@@ -86,7 +86,7 @@ namespace Terraria
 			{
 				for (int y = towerTop; y < towerBottom; y++)
 				{
-					if ((int)Main.tile[x, y].wall != wallType)
+					if (Main.tile[x, y].wall != wallType)
 					{
 						Main.tile[x, y].active(true);
 						Main.tile[x, y].type = (byte)tileType;
@@ -101,7 +101,7 @@ namespace Terraria
 			{
 				for (int y = towerTop; y < towerBottom; y++)
 				{
-					if ((int)Main.tile[x, y].wall != wallType)
+					if (Main.tile[x, y].wall != wallType)
 					{
 						Main.tile[x, y].active(true);
 						Main.tile[x, y].type = (byte)tileType;
@@ -116,7 +116,7 @@ namespace Terraria
 			{
 				for (int y = top - crenelHeight; y < top; y++)
 				{
-					if ((int)Main.tile[x, y].wall != wallType)
+					if (Main.tile[x, y].wall != wallType)
 					{
 						Main.tile[x, y].active(true);
 						Main.tile[x, y].type = (byte)tileType;
@@ -135,7 +135,7 @@ namespace Terraria
 			{
 				for (int y = bottom; y < Main.worldSurface; y++)
 				{
-					if (!Main.wallDungeon[(int)Main.tile[x, y].wall])
+					if (!Main.wallDungeon[Main.tile[x, y].wall])
 					{
 						Main.tile[x, y].active(true);
 						Main.tile[x, y].type = (byte)tileType;
@@ -145,10 +145,10 @@ namespace Terraria
 			}
 			// Three wall passes follow at 0.6, 0.6+1 and 0.5 of the size. The last pass also
 			// hollows the interior, so the room ends up open with back walls everywhere.
-			left = (int)((double)position.X - roomWidth * 0.6000000238418579);
-			right = (int)((double)position.X + roomWidth * 0.6000000238418579);
-			top = (int)((double)position.Y - roomHeight * 0.6000000238418579);
-			bottom = (int)((double)position.Y + roomHeight * 0.6000000238418579);
+			left = (int)(position.X - roomWidth * 0.6f);
+			right = (int)(position.X + roomWidth * 0.6f);
+			top = (int)(position.Y - roomHeight * 0.6f);
+			bottom = (int)(position.Y + roomHeight * 0.6f);
 			if (left < 0)
 			{
 				left = 0;
@@ -172,10 +172,10 @@ namespace Terraria
 					Main.tile[x, y].wall = (byte)wallType;
 				}
 			}
-			left = (int)((double)position.X - roomWidth * 0.6 - 1.0);
-			right = (int)((double)position.X + roomWidth * 0.6 + 1.0);
-			top = (int)((double)position.Y - roomHeight * 0.6 - 1.0);
-			bottom = (int)((double)position.Y + roomHeight * 0.6 + 1.0);
+			left = (int)(position.X - roomWidth * 0.6 - 1.0);
+			right = (int)(position.X + roomWidth * 0.6 + 1.0);
+			top = (int)(position.Y - roomHeight * 0.6 - 1.0);
+			bottom = (int)(position.Y + roomHeight * 0.6 + 1.0);
 			if (left < 0)
 			{
 				left = 0;
@@ -199,10 +199,10 @@ namespace Terraria
 					Main.tile[x, y].wall = (byte)wallType;
 				}
 			}
-			left = (int)((double)position.X - roomWidth * 0.5);
-			right = (int)((double)position.X + roomWidth * 0.5);
-			top = (int)((double)position.Y - roomHeight * 0.5);
-			bottom = (int)((double)position.Y + roomHeight * 0.5);
+			left = (int)(position.X - roomWidth * 0.5);
+			right = (int)(position.X + roomWidth * 0.5);
+			top = (int)(position.Y - roomHeight * 0.5);
+			bottom = (int)(position.Y + roomHeight * 0.5);
 			if (left < 0)
 			{
 				left = 0;
@@ -235,7 +235,7 @@ namespace Terraria
 			for (int offset = 0; offset < 20; offset++)
 			{
 				platX = (int)position.X - offset;
-				if (!Main.tile[platX, platY].active() && Main.wallDungeon[(int)Main.tile[platX, platY].wall])
+				if (!Main.tile[platX, platY].active() && Main.wallDungeon[Main.tile[platX, platY].wall])
 				{
 					WorldGen.DPlatX[WorldGen.numDPlats] = platX;
 					WorldGen.DPlatY[WorldGen.numDPlats] = platY;
@@ -243,7 +243,7 @@ namespace Terraria
 					break;
 				}
 				platX = (int)position.X + offset;
-				if (!Main.tile[platX, platY].active() && Main.wallDungeon[(int)Main.tile[platX, platY].wall])
+				if (!Main.tile[platX, platY].active() && Main.wallDungeon[Main.tile[platX, platY].wall])
 				{
 					WorldGen.DPlatX[WorldGen.numDPlats] = platX;
 					WorldGen.DPlatY[WorldGen.numDPlats] = platY;
@@ -253,16 +253,16 @@ namespace Terraria
 			}
 			// Moves from the first room's edge to the centre of the second room, keeping both
 			// rooms aligned on the same floor line.
-			position.X += (float)roomWidth * 0.6f * (float)direction;
+			position.X += (float)roomWidth * 0.6f * direction;
 			position.Y += (float)roomHeight * 0.5f;
 			roomWidth = WorldGen.dxStrength2;
 			roomHeight = WorldGen.dyStrength2;
-			position.X += (float)roomWidth * 0.55f * (float)direction;
+			position.X += (float)roomWidth * 0.55f * direction;
 			position.Y -= (float)roomHeight * 0.5f;
-			left = (int)((double)position.X - roomWidth * 0.6000000238418579 - (double)((float)WorldGen.genRand.Next(1, 3)));
-			right = (int)((double)position.X + roomWidth * 0.6000000238418579 + (double)((float)WorldGen.genRand.Next(1, 3)));
-			top = (int)((double)position.Y - roomHeight * 0.6000000238418579 - (double)((float)WorldGen.genRand.Next(1, 3)));
-			bottom = (int)((double)position.Y + roomHeight * 0.6000000238418579 + (double)((float)WorldGen.genRand.Next(6, 16)));
+			left = (int)(position.X - roomWidth * 0.6f - WorldGen.genRand.Next(1, 3));
+			right = (int)(position.X + roomWidth * 0.6f + WorldGen.genRand.Next(1, 3));
+			top = (int)(position.Y - roomHeight * 0.6f - WorldGen.genRand.Next(1, 3));
+			bottom = (int)(position.Y + roomHeight * 0.6f + WorldGen.genRand.Next(6, 16));
 			if (left < 0)
 			{
 				left = 0;
@@ -283,19 +283,19 @@ namespace Terraria
 			{
 				for (int y = top; y < bottom; y++)
 				{
-					if ((int)Main.tile[x, y].wall != wallType)
+					if (Main.tile[x, y].wall != wallType)
 					{
 						// Only the outward half of the second room is made solid. The half that
 						// faces the first room is left alone so the two rooms stay connected.
 						bool placeBlock = true;
 						if (direction < 0)
 						{
-							if ((double)x < (double)position.X - roomWidth * 0.5)
+							if (x < position.X - roomWidth * 0.5)
 							{
 								placeBlock = false;
 							}
 						}
-						else if ((double)x > (double)position.X + roomWidth * 0.5 - 1.0)
+						else if (x > position.X + roomWidth * 0.5 - 1.0)
 						{
 							placeBlock = false;
 						}
@@ -312,7 +312,7 @@ namespace Terraria
 			{
 				for (int y = bottom; y < Main.worldSurface; y++)
 				{
-					if (!Main.wallDungeon[(int)Main.tile[x, y].wall])
+					if (!Main.wallDungeon[Main.tile[x, y].wall])
 					{
 						Main.tile[x, y].active(true);
 						Main.tile[x, y].type = (byte)tileType;
@@ -322,8 +322,8 @@ namespace Terraria
 			}
 			// Shifting the towers and battlements by one tile on the left-facing side keeps the
 			// layout mirrored when direction is -1.
-			left = (int)((double)position.X - roomWidth * 0.5);
-			right = (int)((double)position.X + roomWidth * 0.5);
+			left = (int)(position.X - roomWidth * 0.5);
+			right = (int)(position.X + roomWidth * 0.5);
 			towerLeft = left;
 			if (direction < 0)
 			{
@@ -336,7 +336,7 @@ namespace Terraria
 			{
 				for (int y = towerTop; y < towerBottom; y++)
 				{
-					if ((int)Main.tile[x, y].wall != wallType)
+					if (Main.tile[x, y].wall != wallType)
 					{
 						Main.tile[x, y].active(true);
 						Main.tile[x, y].type = (byte)tileType;
@@ -351,7 +351,7 @@ namespace Terraria
 			{
 				for (int y = towerTop; y < towerBottom; y++)
 				{
-					if ((int)Main.tile[x, y].wall != wallType)
+					if (Main.tile[x, y].wall != wallType)
 					{
 						Main.tile[x, y].active(true);
 						Main.tile[x, y].type = (byte)tileType;
@@ -369,7 +369,7 @@ namespace Terraria
 			{
 				for (int y = top - crenelHeight; y < top; y++)
 				{
-					if ((int)Main.tile[x, y].wall != wallType)
+					if (Main.tile[x, y].wall != wallType)
 					{
 						Main.tile[x, y].active(true);
 						Main.tile[x, y].type = (byte)tileType;
@@ -384,10 +384,10 @@ namespace Terraria
 			}
 			// Unlike the first room, the second room's walls are cleared to 0, leaving an open
 			// entrance hall with no back wall.
-			left = (int)((double)position.X - roomWidth * 0.6);
-			right = (int)((double)position.X + roomWidth * 0.6);
-			top = (int)((double)position.Y - roomHeight * 0.6);
-			bottom = (int)((double)position.Y + roomHeight * 0.6);
+			left = (int)(position.X - roomWidth * 0.6);
+			right = (int)(position.X + roomWidth * 0.6);
+			top = (int)(position.Y - roomHeight * 0.6);
+			bottom = (int)(position.Y + roomHeight * 0.6);
 			if (left < 0)
 			{
 				left = 0;
@@ -411,10 +411,10 @@ namespace Terraria
 					Main.tile[x, y].wall = 0;
 				}
 			}
-			left = (int)((double)position.X - roomWidth * 0.5);
-			right = (int)((double)position.X + roomWidth * 0.5);
-			top = (int)((double)position.Y - roomHeight * 0.5);
-			bottom = (int)((double)position.Y + roomHeight * 0.5);
+			left = (int)(position.X - roomWidth * 0.5);
+			right = (int)(position.X + roomWidth * 0.5);
+			top = (int)(position.Y - roomHeight * 0.5);
+			bottom = (int)(position.Y + roomHeight * 0.5);
 			if (left < 0)
 			{
 				left = 0;
@@ -481,7 +481,7 @@ namespace Terraria
 					slopeDepth++;
 					for (int y = bottom + slopeDepth; y < bottom + 50; y++)
 					{
-						if (!Main.wallDungeon[(int)Main.tile[x, y].wall])
+						if (!Main.wallDungeon[Main.tile[x, y].wall])
 						{
 							Main.tile[x, y].active(true);
 							Main.tile[x, y].type = (byte)tileType;
@@ -497,7 +497,7 @@ namespace Terraria
 					slopeDepth++;
 					for (int y = bottom + slopeDepth; y < bottom + 50; y++)
 					{
-						if (!Main.wallDungeon[(int)Main.tile[x, y].wall])
+						if (!Main.wallDungeon[Main.tile[x, y].wall])
 						{
 							Main.tile[x, y].active(true);
 							Main.tile[x, y].type = (byte)tileType;
@@ -510,8 +510,8 @@ namespace Terraria
 			crenelHeight = 1 + WorldGen.genRand.Next(2);
 			crenelSpacing = 2 + WorldGen.genRand.Next(4);
 			crenelCount = 0;
-			left = (int)((double)position.X - roomWidth * 0.5);
-			right = (int)((double)position.X + roomWidth * 0.5);
+			left = (int)(position.X - roomWidth * 0.5);
+			right = (int)(position.X + roomWidth * 0.5);
 			left += 2;
 			right -= 2;
 			for (int x = left; x < right; x++)
@@ -529,15 +529,15 @@ namespace Terraria
 			}
 			// Steps back toward the first room to carve a 15x3 tunnel through the shared wall at
 			// floor level.
-			position.X -= (float)roomWidth * 0.6f * (float)direction;
+			position.X -= (float)roomWidth * 0.6f * direction;
 			position.Y += (float)roomHeight * 0.5f;
 			roomWidth = 15.0;
 			roomHeight = 3.0;
 			position.Y -= (float)roomHeight * 0.5f;
-			left = (int)((double)position.X - roomWidth * 0.5);
-			right = (int)((double)position.X + roomWidth * 0.5);
-			top = (int)((double)position.Y - roomHeight * 0.5);
-			bottom = (int)((double)position.Y + roomHeight * 0.5);
+			left = (int)(position.X - roomWidth * 0.5);
+			right = (int)(position.X + roomWidth * 0.5);
+			top = (int)(position.Y - roomHeight * 0.5);
+			bottom = (int)(position.Y + roomHeight * 0.5);
 			if (left < 0)
 			{
 				left = 0;
