@@ -51,10 +51,10 @@ namespace Terraria
 			// temple and its margin stay inside the world.
 			WorldGen.makeTemple(Main.maxTilesX / 2, (int)(Main.worldSurface + Main.maxTilesY) / 2 - 150);
 			WorldGen.templePart2();
-			WorldGen.dxStrength1 = (double)WorldGen.genRand.Next(25, 40);
-			WorldGen.dyStrength1 = (double)WorldGen.genRand.Next(20, 30);
-			WorldGen.dxStrength2 = (double)WorldGen.genRand.Next(35, 50);
-			WorldGen.dyStrength2 = (double)WorldGen.genRand.Next(10, 15);
+			WorldGen.dxStrength1 = WorldGen.genRand.Next(25, 40);
+			WorldGen.dyStrength1 = WorldGen.genRand.Next(20, 30);
+			WorldGen.dxStrength2 = WorldGen.genRand.Next(35, 50);
+			WorldGen.dyStrength2 = WorldGen.genRand.Next(10, 15);
 			int dungeonX = 250;
 			if (WorldGen.genRand.Next(2) == 0)
 			{
@@ -191,7 +191,7 @@ namespace Terraria
 				}
 				if (x == destX && y == destY)
 				{
-					return new Vector2((float)x, (float)y);
+					return new Vector2(x, y);
 				}
 				x += Math.Sign(destX - x);
 				y += Math.Sign(destY - y);
@@ -367,405 +367,404 @@ namespace Terraria
 
 		public static void makeTemple(int x, int y)
 		{
-			Rectangle[] array = new Rectangle[40];
-			// Integer division happens before the cast, so num is a whole multiple of 4200 tiles;
-			// a world narrower than 4200 gives 0 and the room count range collapses to Next(0, 0),
-			// which returns 0 rooms.
-			float num = (float)(Main.maxTilesX / 4200);
-			// Room count scales with world width; with num = 2 this draws 20 to 31 rooms, and
-			// array holds at most 40, so num above 2 can overrun it.
-			int num2 = WorldGen.genRand.Next((int)(num * 10f), (int)(num * 16f));
-			int num3 = 1;
+			Rectangle[] rooms = new Rectangle[40];
+			// Integer division happens before the cast, so worldScale counts whole 4200-tile
+			// widths; a world narrower than 4200 gives 0 and the room count range collapses to
+			// Next(0, 0), which returns 0 rooms.
+			float worldScale = (float)(Main.maxTilesX / 4200);
+			// Room count scales with world width; with worldScale = 2 this draws 20 to 31 rooms, and
+			// rooms holds at most 40, so worldScale above 2 can overrun it.
+			int roomCount = WorldGen.genRand.Next((int)(worldScale * 10f), (int)(worldScale * 16f));
+			int direction = 1;
 			if (WorldGen.genRand.Next(2) == 0)
 			{
-				num3 = -1;
+				direction = -1;
 			}
-			int num4 = num3;
-			int num5 = x;
-			int num6 = y;
-			int num7 = x;
-			int num8 = y;
-			// num9 is how many rooms are laid sideways before the chain steps down once; it grows
-			// by one after each downward step, so horizontal runs get longer with depth.
-			int num9 = WorldGen.genRand.Next(1, 3);
-			int num10 = 0;
-			for (int i = 0; i < num2; i++)
+			int firstDirection = direction;
+			int startX = x;
+			int startY = y;
+			int roomX = x;
+			int roomY = y;
+			// runLength is how many rooms are laid sideways before the chain steps down once; it
+			// grows by one after each downward step, so horizontal runs get longer with depth.
+			int runLength = WorldGen.genRand.Next(1, 3);
+			int runCount = 0;
+			for (int i = 0; i < roomCount; i++)
 			{
-				num10++;
-				int num11 = num3;
-				int num12 = num7;
-				int num13 = num8;
-				bool flag = true;
-				int num14 = 0;
-				int num15 = 0;
+				runCount++;
+				int nextDirection = direction;
+				int centerX = roomX;
+				int centerY = roomY;
+				bool overlaps = true;
+				int width = 0;
+				int height = 0;
 				// Negative offset lets a new room overlap its predecessor's edge; it creeps toward
 				// zero while placement keeps failing, pushing rooms further apart.
-				int num16 = -10;
-				Rectangle rectangle = new Rectangle(num12 - num14 / 2, num13 - num15 / 2, num14, num15);
+				int gap = -10;
+				Rectangle room = new Rectangle(centerX - width / 2, centerY - height / 2, width, height);
 				// Retries until the candidate room intersects none of the rooms already placed;
-				// each retry rerolls size and offset from the same anchor num7, num8.
-				while (flag)
+				// each retry rerolls size and offset from the same anchor roomX, roomY.
+				while (overlaps)
 				{
-					num12 = num7;
-					num13 = num8;
-					num14 = WorldGen.genRand.Next(25, 50);
-					num15 = WorldGen.genRand.Next(20, 35);
-					if (num15 > num14)
+					centerX = roomX;
+					centerY = roomY;
+					width = WorldGen.genRand.Next(25, 50);
+					height = WorldGen.genRand.Next(20, 35);
+					if (height > width)
 					{
-						num15 = num14;
+						height = width;
 					}
 					// The last room is the large altar chamber: about 75 to 88 wide and 50 to 55
 					// tall after scaling, and shifted further down.
-					if (i == num2 - 1)
+					if (i == roomCount - 1)
 					{
-						num14 = WorldGen.genRand.Next(50, 60);
-						num15 = WorldGen.genRand.Next(40, 45);
-						if (num15 > num14)
+						width = WorldGen.genRand.Next(50, 60);
+						height = WorldGen.genRand.Next(40, 45);
+						if (height > width)
 						{
-							num15 = num14;
+							height = width;
 						}
-						num14 = (int)((float)num14 * 1.5f);
-						num15 = (int)((float)num15 * 1.25f);
-						num13 += WorldGen.genRand.Next(5, 10);
+						width = (int)(width * 1.5f);
+						height = (int)(height * 1.25f);
+						centerY += WorldGen.genRand.Next(5, 10);
 					}
 					// A downward step places the room below the previous one and reverses the
 					// horizontal direction, giving a zigzag descent.
-					if (num10 > num9)
+					if (runCount > runLength)
 					{
-						num13 += WorldGen.genRand.Next(num15 + 1, num15 + 3) + num16;
-						num12 += WorldGen.genRand.Next(-5, 6);
-						num11 = num3 * -1;
+						centerY += WorldGen.genRand.Next(height + 1, height + 3) + gap;
+						centerX += WorldGen.genRand.Next(-5, 6);
+						nextDirection = direction * -1;
 					}
 					else
 					{
-						num12 += (WorldGen.genRand.Next(num14 + 1, num14 + 3) + num16) * num11;
-						num13 += WorldGen.genRand.Next(-5, 6);
+						centerX += (WorldGen.genRand.Next(width + 1, width + 3) + gap) * nextDirection;
+						centerY += WorldGen.genRand.Next(-5, 6);
 					}
-					flag = false;
-					rectangle = new Rectangle(num12 - num14 / 2, num13 - num15 / 2, num14, num15);
+					overlaps = false;
+					room = new Rectangle(centerX - width / 2, centerY - height / 2, width, height);
 					for (int j = 0; j < i; j++)
 					{
-						if (rectangle.Intersects(array[j]))
+						if (room.Intersects(rooms[j]))
 						{
-							flag = true;
+							overlaps = true;
 						}
 						// One chance in a hundred per comparison to loosen the overlap offset, so
 						// an unplaceable room eventually drifts clear instead of looping forever.
 						if (WorldGen.genRand.Next(100) == 0)
 						{
-							num16++;
+							gap++;
 						}
 					}
 				}
-				if (num10 > num9)
+				if (runCount > runLength)
 				{
-					num9++;
-					num10 = 1;
+					runLength++;
+					runCount = 1;
 				}
-				array[i] = rectangle;
-				num3 = num11;
-				num7 = num12;
-				num8 = num13;
+				rooms[i] = room;
+				direction = nextDirection;
+				roomX = centerX;
+				roomY = centerY;
 			}
 			// Joins the left and right edge columns of every room pair by sweeping a vertical span
 			// of brick from one edge toward the other, filling the hull between rooms with solid
 			// temple brick before hollowing.
-			for (int k = 0; k < num2; k++)
+			for (int k = 0; k < roomCount; k++)
 			{
 				for (int l = 0; l < 2; l++)
 				{
-					for (int m = 0; m < num2; m++)
+					for (int m = 0; m < roomCount; m++)
 					{
 						for (int n = 0; n < 2; n++)
 						{
-							int num17 = array[k].X;
+							int fromX = rooms[k].X;
 							if (l == 1)
 							{
-								num17 += array[k].Width - 1;
+								fromX += rooms[k].Width - 1;
 							}
-							int num18 = array[k].Y;
-							int num19 = num18 + array[k].Height;
-							int num20 = array[m].X;
+							int fromTop = rooms[k].Y;
+							int fromBottom = fromTop + rooms[k].Height;
+							int toX = rooms[m].X;
 							if (n == 1)
 							{
-								num20 += array[m].Width - 1;
+								toX += rooms[m].Width - 1;
 							}
-							int num21 = array[m].Y;
-							int num22 = num21 + array[m].Height;
+							int toTop = rooms[m].Y;
+							int toBottom = toTop + rooms[m].Height;
 							// Each step moves x, top and bottom one tile toward the target, so the
 							// sweep ends only when all three match; the brick column covers top up
 							// to but not including bottom.
-							while (num17 != num20 || num18 != num21 || num19 != num22)
+							while (fromX != toX || fromTop != toTop || fromBottom != toBottom)
 							{
-								if (num17 < num20)
+								if (fromX < toX)
 								{
-									num17++;
+									fromX++;
 								}
-								if (num17 > num20)
+								if (fromX > toX)
 								{
-									num17--;
+									fromX--;
 								}
-								if (num18 < num21)
+								if (fromTop < toTop)
 								{
-									num18++;
+									fromTop++;
 								}
-								if (num18 > num21)
+								if (fromTop > toTop)
 								{
-									num18--;
+									fromTop--;
 								}
-								if (num19 < num22)
+								if (fromBottom < toBottom)
 								{
-									num19++;
+									fromBottom++;
 								}
-								if (num19 > num22)
+								if (fromBottom > toBottom)
 								{
-									num19--;
+									fromBottom--;
 								}
-								int num23 = num17;
-								for (int num24 = num18; num24 < num19; num24++)
+								for (int row = fromTop; row < fromBottom; row++)
 								{
-									Main.tile[num23, num24].active(true);
-									Main.tile[num23, num24].type = 226;
-									Main.tile[num23, num24].liquid = 0;
-									Main.tile[num23, num24].slope(0);
-									Main.tile[num23, num24].halfBrick(false);
+									Main.tile[fromX, row].active(true);
+									Main.tile[fromX, row].type = 226;
+									Main.tile[fromX, row].liquid = 0;
+									Main.tile[fromX, row].slope(0);
+									Main.tile[fromX, row].halfBrick(false);
 								}
 							}
 						}
 					}
 				}
 			}
-			for (int num25 = 0; num25 < num2; num25++)
+			for (int r = 0; r < roomCount; r++)
 			{
 				// Next(1) always returns 0, so every room is carved.
 				if (WorldGen.genRand.Next(1) == 0)
 				{
-					for (int num26 = array[num25].X; num26 < array[num25].X + array[num25].Width; num26++)
+					for (int i = rooms[r].X; i < rooms[r].X + rooms[r].Width; i++)
 					{
-						for (int num27 = array[num25].Y; num27 < array[num25].Y + array[num25].Height; num27++)
+						for (int j = rooms[r].Y; j < rooms[r].Y + rooms[r].Height; j++)
 						{
-							Main.tile[num26, num27].active(true);
-							Main.tile[num26, num27].type = 226;
-							Main.tile[num26, num27].liquid = 0;
-							Main.tile[num26, num27].slope(0);
-							Main.tile[num26, num27].halfBrick(false);
+							Main.tile[i, j].active(true);
+							Main.tile[i, j].type = 226;
+							Main.tile[i, j].liquid = 0;
+							Main.tile[i, j].slope(0);
+							Main.tile[i, j].halfBrick(false);
 						}
 					}
-					int num28 = array[num25].X;
-					int num29 = num28 + array[num25].Width;
-					int num30 = array[num25].Y;
-					int num31 = num30 + array[num25].Height;
+					int left = rooms[r].X;
+					int right = left + rooms[r].Width;
+					int top = rooms[r].Y;
+					int bottom = top + rooms[r].Height;
 					// Inset margins of 3 to 7 tiles leave a solid brick shell around each hollow.
-					num28 += WorldGen.genRand.Next(3, 8);
-					num29 -= WorldGen.genRand.Next(3, 8);
-					num30 += WorldGen.genRand.Next(3, 8);
-					num31 -= WorldGen.genRand.Next(3, 8);
-					int num32 = num28;
-					int num33 = num29;
-					int num34 = num30;
-					int num35 = num31;
-					int num36 = (num28 + num29) / 2;
-					int num37 = (num30 + num31) / 2;
+					left += WorldGen.genRand.Next(3, 8);
+					right -= WorldGen.genRand.Next(3, 8);
+					top += WorldGen.genRand.Next(3, 8);
+					bottom -= WorldGen.genRand.Next(3, 8);
+					int hollowLeft = left;
+					int hollowRight = right;
+					int hollowTop = top;
+					int hollowBottom = bottom;
+					int midX = (left + right) / 2;
+					int midY = (top + bottom) / 2;
 					// The hollow bounds random-walk by -1..1 per tile and are clamped between the
 					// inset edge and the room centre, giving ragged but never fully closed rooms;
 					// a second pass in reverse order roughens the other side.
-					for (int num38 = num28; num38 < num29; num38++)
+					for (int i = left; i < right; i++)
 					{
-						for (int num39 = num30; num39 < num31; num39++)
+						for (int j = top; j < bottom; j++)
 						{
 							if (WorldGen.genRand.Next(20) == 0)
 							{
-								num34 += WorldGen.genRand.Next(-1, 2);
+								hollowTop += WorldGen.genRand.Next(-1, 2);
 							}
 							if (WorldGen.genRand.Next(20) == 0)
 							{
-								num35 += WorldGen.genRand.Next(-1, 2);
+								hollowBottom += WorldGen.genRand.Next(-1, 2);
 							}
 							if (WorldGen.genRand.Next(20) == 0)
 							{
-								num32 += WorldGen.genRand.Next(-1, 2);
+								hollowLeft += WorldGen.genRand.Next(-1, 2);
 							}
 							if (WorldGen.genRand.Next(20) == 0)
 							{
-								num33 += WorldGen.genRand.Next(-1, 2);
+								hollowRight += WorldGen.genRand.Next(-1, 2);
 							}
-							if (num32 < num28)
+							if (hollowLeft < left)
 							{
-								num32 = num28;
+								hollowLeft = left;
 							}
-							if (num33 > num29)
+							if (hollowRight > right)
 							{
-								num33 = num29;
+								hollowRight = right;
 							}
-							if (num34 < num30)
+							if (hollowTop < top)
 							{
-								num34 = num30;
+								hollowTop = top;
 							}
-							if (num35 > num31)
+							if (hollowBottom > bottom)
 							{
-								num35 = num31;
+								hollowBottom = bottom;
 							}
-							if (num32 > num36)
+							if (hollowLeft > midX)
 							{
-								num32 = num36;
+								hollowLeft = midX;
 							}
-							if (num33 < num36)
+							if (hollowRight < midX)
 							{
-								num33 = num36;
+								hollowRight = midX;
 							}
-							if (num34 > num37)
+							if (hollowTop > midY)
 							{
-								num34 = num37;
+								hollowTop = midY;
 							}
-							if (num35 < num37)
+							if (hollowBottom < midY)
 							{
-								num35 = num37;
+								hollowBottom = midY;
 							}
 							// The bottom bound is inclusive while the right bound is exclusive.
-							if (num38 >= num32 && num38 < num33 && num39 >= num34 && num39 <= num35)
+							if (i >= hollowLeft && i < hollowRight && j >= hollowTop && j <= hollowBottom)
 							{
-								Main.tile[num38, num39].active(false);
-								Main.tile[num38, num39].wall = 87;
+								Main.tile[i, j].active(false);
+								Main.tile[i, j].wall = 87;
 							}
 						}
 					}
-					for (int num40 = num31; num40 > num30; num40--)
+					for (int j = bottom; j > top; j--)
 					{
-						for (int num41 = num29; num41 > num28; num41--)
+						for (int i = right; i > left; i--)
 						{
 							if (WorldGen.genRand.Next(20) == 0)
 							{
-								num34 += WorldGen.genRand.Next(-1, 2);
+								hollowTop += WorldGen.genRand.Next(-1, 2);
 							}
 							if (WorldGen.genRand.Next(20) == 0)
 							{
-								num35 += WorldGen.genRand.Next(-1, 2);
+								hollowBottom += WorldGen.genRand.Next(-1, 2);
 							}
 							if (WorldGen.genRand.Next(20) == 0)
 							{
-								num32 += WorldGen.genRand.Next(-1, 2);
+								hollowLeft += WorldGen.genRand.Next(-1, 2);
 							}
 							if (WorldGen.genRand.Next(20) == 0)
 							{
-								num33 += WorldGen.genRand.Next(-1, 2);
+								hollowRight += WorldGen.genRand.Next(-1, 2);
 							}
-							if (num32 < num28)
+							if (hollowLeft < left)
 							{
-								num32 = num28;
+								hollowLeft = left;
 							}
-							if (num33 > num29)
+							if (hollowRight > right)
 							{
-								num33 = num29;
+								hollowRight = right;
 							}
-							if (num34 < num30)
+							if (hollowTop < top)
 							{
-								num34 = num30;
+								hollowTop = top;
 							}
-							if (num35 > num31)
+							if (hollowBottom > bottom)
 							{
-								num35 = num31;
+								hollowBottom = bottom;
 							}
-							if (num32 > num36)
+							if (hollowLeft > midX)
 							{
-								num32 = num36;
+								hollowLeft = midX;
 							}
-							if (num33 < num36)
+							if (hollowRight < midX)
 							{
-								num33 = num36;
+								hollowRight = midX;
 							}
-							if (num34 > num37)
+							if (hollowTop > midY)
 							{
-								num34 = num37;
+								hollowTop = midY;
 							}
-							if (num35 < num37)
+							if (hollowBottom < midY)
 							{
-								num35 = num37;
+								hollowBottom = midY;
 							}
-							if (num41 >= num32 && num41 < num33 && num40 >= num34 && num40 <= num35)
+							if (i >= hollowLeft && i < hollowRight && j >= hollowTop && j <= hollowBottom)
 							{
-								Main.tile[num41, num40].active(false);
-								Main.tile[num41, num40].wall = 87;
+								Main.tile[i, j].active(false);
+								Main.tile[i, j].wall = 87;
 							}
 						}
 					}
 				}
 			}
-			Vector2 vector = new Vector2((float)num5, (float)num6);
+			Vector2 path = new Vector2(startX, startY);
 			// Each room interior shrunk by 8 on all sides gives a target point; templePather is
 			// called repeatedly until the path reaches it, then a connecting point toward the next
 			// room is reached the same way.
-			for (int num42 = 0; num42 < num2; num42++)
+			for (int r = 0; r < roomCount; r++)
 			{
-				Rectangle rectangle2 = array[num42];
-				rectangle2.X += 8;
-				rectangle2.Y += 8;
-				rectangle2.Width -= 16;
-				rectangle2.Height -= 16;
-				bool flag2 = true;
-				while (flag2)
+				Rectangle target = rooms[r];
+				target.X += 8;
+				target.Y += 8;
+				target.Width -= 16;
+				target.Height -= 16;
+				bool seeking = true;
+				while (seeking)
 				{
-					int num43 = WorldGen.genRand.Next(rectangle2.X, rectangle2.X + rectangle2.Width);
-					int num44 = WorldGen.genRand.Next(rectangle2.Y, rectangle2.Y + rectangle2.Height);
-					vector = WorldGen.templePather(vector, num43, num44);
-					if (vector.X == (float)num43 && vector.Y == (float)num44)
+					int targetX = WorldGen.genRand.Next(target.X, target.X + target.Width);
+					int targetY = WorldGen.genRand.Next(target.Y, target.Y + target.Height);
+					path = WorldGen.templePather(path, targetX, targetY);
+					if (path.X == targetX && path.Y == targetY)
 					{
-						flag2 = false;
+						seeking = false;
 					}
 				}
-				if (num42 < num2 - 1)
+				if (r < roomCount - 1)
 				{
 					if (WorldGen.genRand.Next(3) != 0)
 					{
-						int num45 = num42 + 1;
+						int next = r + 1;
 						// If the next room lies wholly below, the tunnel aims near its top on the
 						// far side; otherwise it aims between the two centres, near the next
 						// room's lower part.
-						if (array[num45].Y >= array[num42].Y + array[num42].Height)
+						if (rooms[next].Y >= rooms[r].Y + rooms[r].Height)
 						{
-							rectangle2.X = array[num45].X;
-							if (array[num45].X < array[num42].X)
+							target.X = rooms[next].X;
+							if (rooms[next].X < rooms[r].X)
 							{
-								rectangle2.X += (int)((float)array[num45].Width * 0.2f);
+								target.X += (int)(rooms[next].Width * 0.2f);
 							}
 							else
 							{
-								rectangle2.X += (int)((float)array[num45].Width * 0.8f);
+								target.X += (int)(rooms[next].Width * 0.8f);
 							}
-							rectangle2.Y = array[num45].Y;
+							target.Y = rooms[next].Y;
 						}
 						else
 						{
-							rectangle2.X = (array[num42].X + array[num42].Width / 2 + (array[num45].X + array[num45].Width / 2)) / 2;
-							rectangle2.Y = (int)((float)array[num45].Y + (float)array[num45].Height * 0.8f);
+							target.X = (rooms[r].X + rooms[r].Width / 2 + (rooms[next].X + rooms[next].Width / 2)) / 2;
+							target.Y = (int)(rooms[next].Y + rooms[next].Height * 0.8f);
 						}
-						int num46 = rectangle2.X;
-						int num47 = rectangle2.Y;
-						bool flag3 = true;
-						while (flag3)
+						int aimX = target.X;
+						int aimY = target.Y;
+						bool seekingNext = true;
+						while (seekingNext)
 						{
-							int num48 = WorldGen.genRand.Next(num46 - 6, num46 + 7);
-							int num49 = WorldGen.genRand.Next(num47 - 6, num47 + 7);
-							vector = WorldGen.templePather(vector, num48, num49);
-							if (vector.X == (float)num48 && vector.Y == (float)num49)
+							int targetX = WorldGen.genRand.Next(aimX - 6, aimX + 7);
+							int targetY = WorldGen.genRand.Next(aimY - 6, aimY + 7);
+							path = WorldGen.templePather(path, targetX, targetY);
+							if (path.X == targetX && path.Y == targetY)
 							{
-								flag3 = false;
+								seekingNext = false;
 							}
 						}
 					}
 					else
 					{
-						int num50 = num42 + 1;
-						int num51 = (array[num42].X + array[num42].Width / 2 + (array[num50].X + array[num50].Width / 2)) / 2;
-						int num52 = (array[num42].Y + array[num42].Height / 2 + (array[num50].Y + array[num50].Height / 2)) / 2;
-						bool flag4 = true;
-						while (flag4)
+						int next = r + 1;
+						int aimX = (rooms[r].X + rooms[r].Width / 2 + (rooms[next].X + rooms[next].Width / 2)) / 2;
+						int aimY = (rooms[r].Y + rooms[r].Height / 2 + (rooms[next].Y + rooms[next].Height / 2)) / 2;
+						bool seekingMiddle = true;
+						while (seekingMiddle)
 						{
-							int num53 = WorldGen.genRand.Next(num51 - 6, num51 + 7);
-							int num54 = WorldGen.genRand.Next(num52 - 6, num52 + 7);
-							vector = WorldGen.templePather(vector, num53, num54);
-							if (vector.X == (float)num53 && vector.Y == (float)num54)
+							int targetX = WorldGen.genRand.Next(aimX - 6, aimX + 7);
+							int targetY = WorldGen.genRand.Next(aimY - 6, aimY + 7);
+							path = WorldGen.templePather(path, targetX, targetY);
+							if (path.X == targetX && path.Y == targetY)
 							{
-								flag4 = false;
+								seekingMiddle = false;
 							}
 						}
 					}
@@ -773,400 +772,400 @@ namespace Terraria
 			}
 			// Bounding box starts inverted (min at far edge, max at 20) so the loop can only
 			// tighten it; it is then padded by 10 tiles.
-			int num55 = Main.maxTilesX - 20;
-			int num56 = 20;
-			int num57 = Main.maxTilesY - 20;
-			int num58 = 20;
-			for (int num59 = 0; num59 < num2; num59++)
+			int templeLeft = Main.maxTilesX - 20;
+			int templeRight = 20;
+			int templeTop = Main.maxTilesY - 20;
+			int templeBottom = 20;
+			for (int r = 0; r < roomCount; r++)
 			{
-				if (array[num59].X < num55)
+				if (rooms[r].X < templeLeft)
 				{
-					num55 = array[num59].X;
+					templeLeft = rooms[r].X;
 				}
-				if (array[num59].X + array[num59].Width > num56)
+				if (rooms[r].X + rooms[r].Width > templeRight)
 				{
-					num56 = array[num59].X + array[num59].Width;
+					templeRight = rooms[r].X + rooms[r].Width;
 				}
-				if (array[num59].Y < num57)
+				if (rooms[r].Y < templeTop)
 				{
-					num57 = array[num59].Y;
+					templeTop = rooms[r].Y;
 				}
-				if (array[num59].Y + array[num59].Height > num58)
+				if (rooms[r].Y + rooms[r].Height > templeBottom)
 				{
-					num58 = array[num59].Y + array[num59].Height;
+					templeBottom = rooms[r].Y + rooms[r].Height;
 				}
 			}
-			num55 -= 10;
-			num56 += 10;
-			num57 -= 10;
-			num58 += 10;
+			templeLeft -= 10;
+			templeRight += 10;
+			templeTop -= 10;
+			templeBottom += 10;
 			// outerTempled runs in several sweep orders so its effect spreads from every
 			// direction.
-			for (int num60 = num55; num60 < num56; num60++)
+			for (int i = templeLeft; i < templeRight; i++)
 			{
-				for (int num61 = num57; num61 < num58; num61++)
+				for (int j = templeTop; j < templeBottom; j++)
 				{
-					WorldGen.outerTempled(num60, num61);
+					WorldGen.outerTempled(i, j);
 				}
 			}
-			for (int num62 = num56; num62 >= num55; num62--)
+			for (int i = templeRight; i >= templeLeft; i--)
 			{
-				for (int num63 = num57; num63 < num58; num63++)
+				for (int j = templeTop; j < templeBottom; j++)
 				{
-					WorldGen.outerTempled(num62, num63);
+					WorldGen.outerTempled(i, j);
 				}
 			}
-			for (int num64 = num57; num64 < num58; num64++)
+			for (int j = templeTop; j < templeBottom; j++)
 			{
-				for (int num65 = num55; num65 < num56; num65++)
+				for (int i = templeLeft; i < templeRight; i++)
 				{
-					WorldGen.outerTempled(num65, num64);
+					WorldGen.outerTempled(i, j);
 				}
 			}
-			for (int num66 = num58; num66 >= num57; num66--)
+			for (int j = templeBottom; j >= templeTop; j--)
 			{
-				for (int num67 = num55; num67 < num56; num67++)
+				for (int i = templeLeft; i < templeRight; i++)
 				{
-					WorldGen.outerTempled(num67, num66);
+					WorldGen.outerTempled(i, j);
 				}
 			}
 			// The entrance tunnel runs opposite the first room's direction, rising one tile every
 			// 9 to 13 steps, and keeps going while the column still touches temple wall or brick;
 			// it turns brick into hollow as it goes.
-			num3 = -num4;
-			Vector2 vector2 = new Vector2((float)num5, (float)num6);
-			int num68 = WorldGen.genRand.Next(2, 5);
-			bool flag5 = true;
-			int num69 = 0;
-			int num70 = WorldGen.genRand.Next(9, 14);
-			while (flag5)
+			direction = -firstDirection;
+			Vector2 tunnel = new Vector2(startX, startY);
+			int halfHeight = WorldGen.genRand.Next(2, 5);
+			bool digging = true;
+			int steps = 0;
+			int stepsPerRise = WorldGen.genRand.Next(9, 14);
+			while (digging)
 			{
-				num69++;
-				if (num69 >= num70)
+				steps++;
+				if (steps >= stepsPerRise)
 				{
-					num69 = 0;
-					vector2.Y -= 1f;
+					steps = 0;
+					tunnel.Y -= 1f;
 				}
-				vector2.X += (float)num3;
-				int num71 = (int)vector2.X;
-				flag5 = false;
-				for (int num72 = (int)vector2.Y - num68; num72 < (int)vector2.Y + num68; num72++)
+				tunnel.X += direction;
+				int tunnelX = (int)tunnel.X;
+				digging = false;
+				for (int j = (int)tunnel.Y - halfHeight; j < (int)tunnel.Y + halfHeight; j++)
 				{
-					if (Main.tile[num71, num72].wall == 87 || (Main.tile[num71, num72].active() && Main.tile[num71, num72].type == 226))
+					if (Main.tile[tunnelX, j].wall == 87 || (Main.tile[tunnelX, j].active() && Main.tile[tunnelX, j].type == 226))
 					{
-						flag5 = true;
+						digging = true;
 					}
-					if (Main.tile[num71, num72].active() && Main.tile[num71, num72].type == 226)
+					if (Main.tile[tunnelX, j].active() && Main.tile[tunnelX, j].type == 226)
 					{
-						Main.tile[num71, num72].active(false);
-						Main.tile[num71, num72].wall = 87;
+						Main.tile[tunnelX, j].active(false);
+						Main.tile[tunnelX, j].wall = 87;
 					}
 				}
 			}
 			// Drops from the start point to the first solid tile, then backs up 4 so the door sits
 			// with clearance above the floor.
-			int num73 = num5;
-			int num74 = num6;
-			while (!Main.tile[num73, num74].active())
+			int doorX = startX;
+			int doorY = startY;
+			while (!Main.tile[doorX, doorY].active())
 			{
-				num74++;
+				doorY++;
 			}
-			num74 -= 4;
-			int num75 = num74;
-			while ((Main.tile[num73, num75].active() && Main.tile[num73, num75].type == 226) || Main.tile[num73, num75].wall == 87)
+			doorY -= 4;
+			int columnTop = doorY;
+			while ((Main.tile[doorX, columnTop].active() && Main.tile[doorX, columnTop].type == 226) || Main.tile[doorX, columnTop].wall == 87)
 			{
-				num75--;
+				columnTop--;
 			}
-			num75 += 2;
-			for (int num76 = num73 - 1; num76 <= num73 + 1; num76++)
+			columnTop += 2;
+			for (int i = doorX - 1; i <= doorX + 1; i++)
 			{
-				for (int num77 = num75; num77 <= num74; num77++)
+				for (int j = columnTop; j <= doorY; j++)
 				{
-					Main.tile[num76, num77].active(true);
-					Main.tile[num76, num77].type = 226;
-					Main.tile[num76, num77].liquid = 0;
-					Main.tile[num76, num77].slope(0);
-					Main.tile[num76, num77].halfBrick(false);
+					Main.tile[i, j].active(true);
+					Main.tile[i, j].type = 226;
+					Main.tile[i, j].liquid = 0;
+					Main.tile[i, j].slope(0);
+					Main.tile[i, j].halfBrick(false);
 				}
 			}
 			// Carves a 9-wide, 4-tall opening, then a 3-wide brick column 14 tall, then reopens a
 			// 3-tall gap in it; PlaceTile then puts the door into that gap.
-			for (int num78 = num73 - 4; num78 <= num73 + 4; num78++)
+			for (int i = doorX - 4; i <= doorX + 4; i++)
 			{
-				for (int num79 = num74 - 1; num79 < num74 + 3; num79++)
+				for (int j = doorY - 1; j < doorY + 3; j++)
 				{
-					Main.tile[num78, num79].active(false);
-					Main.tile[num78, num79].wall = 87;
+					Main.tile[i, j].active(false);
+					Main.tile[i, j].wall = 87;
 				}
 			}
-			for (int num80 = num73 - 1; num80 <= num73 + 1; num80++)
+			for (int i = doorX - 1; i <= doorX + 1; i++)
 			{
-				for (int num81 = num74 - 5; num81 <= num74 + 8; num81++)
+				for (int j = doorY - 5; j <= doorY + 8; j++)
 				{
-					Main.tile[num80, num81].active(true);
-					Main.tile[num80, num81].type = 226;
-					Main.tile[num80, num81].liquid = 0;
-					Main.tile[num80, num81].slope(0);
-					Main.tile[num80, num81].halfBrick(false);
+					Main.tile[i, j].active(true);
+					Main.tile[i, j].type = 226;
+					Main.tile[i, j].liquid = 0;
+					Main.tile[i, j].slope(0);
+					Main.tile[i, j].halfBrick(false);
 				}
 			}
-			for (int num82 = num73 - 1; num82 <= num73 + 1; num82++)
+			for (int i = doorX - 1; i <= doorX + 1; i++)
 			{
-				for (int num83 = num74; num83 < num74 + 3; num83++)
+				for (int j = doorY; j < doorY + 3; j++)
 				{
-					Main.tile[num82, num83].active(false);
-					Main.tile[num82, num83].wall = 87;
+					Main.tile[i, j].active(false);
+					Main.tile[i, j].wall = 87;
 				}
 			}
-			WorldGen.PlaceTile(num73, num74, 10, true, false, -1, 11);
-			for (int num84 = num55; num84 < num56; num84++)
+			WorldGen.PlaceTile(doorX, doorY, 10, true, false, -1, 11);
+			for (int i = templeLeft; i < templeRight; i++)
 			{
-				for (int num85 = num57; num85 < num58; num85++)
+				for (int j = templeTop; j < templeBottom; j++)
 				{
-					WorldGen.templeCleaner(num84, num85);
+					WorldGen.templeCleaner(i, j);
 				}
 			}
-			for (int num86 = num58; num86 >= num57; num86--)
+			for (int j = templeBottom; j >= templeTop; j--)
 			{
-				for (int num87 = num56; num87 >= num55; num87--)
+				for (int i = templeRight; i >= templeLeft; i--)
 				{
-					WorldGen.templeCleaner(num87, num86);
+					WorldGen.templeCleaner(i, j);
 				}
 			}
 			// Any tile whose full 3x3 neighbourhood is temple brick or temple wall gets the temple
 			// wall, so no background gaps remain behind the brick.
-			for (int num88 = num55; num88 < num56; num88++)
+			for (int i = templeLeft; i < templeRight; i++)
 			{
-				for (int num89 = num57; num89 < num58; num89++)
+				for (int j = templeTop; j < templeBottom; j++)
 				{
-					bool flag6 = true;
-					for (int num90 = num88 - 1; num90 <= num88 + 1; num90++)
+					bool enclosed = true;
+					for (int k = i - 1; k <= i + 1; k++)
 					{
-						for (int num91 = num89 - 1; num91 <= num89 + 1; num91++)
+						for (int l = j - 1; l <= j + 1; l++)
 						{
-							if ((!Main.tile[num90, num91].active() || Main.tile[num90, num91].type != 226) && Main.tile[num90, num91].wall != 87)
+							if ((!Main.tile[k, l].active() || Main.tile[k, l].type != 226) && Main.tile[k, l].wall != 87)
 							{
-								flag6 = false;
+								enclosed = false;
 								break;
 							}
 						}
 					}
-					if (flag6)
+					if (enclosed)
 					{
-						Main.tile[num88, num89].wall = 87;
+						Main.tile[i, j].wall = 87;
 					}
 				}
 			}
-			int num92 = 0;
+			int tries = 0;
 			// Up to 1000 random tries to place the altar in the last room; after that it is forced
 			// near the room centre on a 3-tile brick base and its 3x2 frames are written directly.
 			while (true)
 			{
-				num92++;
-				Rectangle lastRect = array[num2 - 1];
-				int num93 = lastRect.X + WorldGen.genRand.Next(lastRect.Width);
-				int num94 = lastRect.Y + WorldGen.genRand.Next(lastRect.Height);
-				WorldGen.PlaceTile(num93, num94, 237, false, false, -1, 0);
-				if (Main.tile[num93, num94].type != 237)
+				tries++;
+				Rectangle lastRect = rooms[roomCount - 1];
+				int altarX = lastRect.X + WorldGen.genRand.Next(lastRect.Width);
+				int altarY = lastRect.Y + WorldGen.genRand.Next(lastRect.Height);
+				WorldGen.PlaceTile(altarX, altarY, 237, false, false, -1, 0);
+				if (Main.tile[altarX, altarY].type != 237)
 				{
-					if (num92 < 1000)
+					if (tries < 1000)
 					{
 						continue;
 					}
-					num94 = (int)((float)lastRect.Y + (float)lastRect.Height / 2f);
-					num93 = lastRect.X + lastRect.Width / 2;
-					num93 += WorldGen.genRand.Next(-10, 11);
-					num94 += WorldGen.genRand.Next(-10, 11);
+					altarY = (int)(lastRect.Y + lastRect.Height / 2f);
+					altarX = lastRect.X + lastRect.Width / 2;
+					altarX += WorldGen.genRand.Next(-10, 11);
+					altarY += WorldGen.genRand.Next(-10, 11);
 					// Walks down until a solid tile is found to rest the forced altar on.
-					while (!Main.tile[num93, num94].active())
+					while (!Main.tile[altarX, altarY].active())
 					{
-						num94++;
+						altarY++;
 					}
-					Main.tile[num93 - 1, num94].active(true);
-					Main.tile[num93 - 1, num94].slope(0);
-					Main.tile[num93 - 1, num94].halfBrick(false);
-					Main.tile[num93 - 1, num94].type = 226;
-					Main.tile[num93, num94].active(true);
-					Main.tile[num93, num94].slope(0);
-					Main.tile[num93, num94].halfBrick(false);
-					Main.tile[num93, num94].type = 226;
-					Main.tile[num93 + 1, num94].active(true);
-					Main.tile[num93 + 1, num94].slope(0);
-					Main.tile[num93 + 1, num94].halfBrick(false);
-					Main.tile[num93 + 1, num94].type = 226;
-					num94 -= 2;
-					num93--;
-					for (int num105 = 0; num105 <= 2; num105++)
+					Main.tile[altarX - 1, altarY].active(true);
+					Main.tile[altarX - 1, altarY].slope(0);
+					Main.tile[altarX - 1, altarY].halfBrick(false);
+					Main.tile[altarX - 1, altarY].type = 226;
+					Main.tile[altarX, altarY].active(true);
+					Main.tile[altarX, altarY].slope(0);
+					Main.tile[altarX, altarY].halfBrick(false);
+					Main.tile[altarX, altarY].type = 226;
+					Main.tile[altarX + 1, altarY].active(true);
+					Main.tile[altarX + 1, altarY].slope(0);
+					Main.tile[altarX + 1, altarY].halfBrick(false);
+					Main.tile[altarX + 1, altarY].type = 226;
+					altarY -= 2;
+					altarX--;
+					for (int i = 0; i <= 2; i++)
 					{
-						for (int num106 = 0; num106 <= 1; num106++)
+						for (int j = 0; j <= 1; j++)
 						{
-							x = num93 + num105;
-							y = num94 + num106;
+							x = altarX + i;
+							y = altarY + j;
 							Main.tile[x, y].active(true);
 							Main.tile[x, y].type = 237;
-							Main.tile[x, y].frameX = (short)(num105 * 18);
-							Main.tile[x, y].frameY = (short)(num106 * 18);
+							Main.tile[x, y].frameX = (short)(i * 18);
+							Main.tile[x, y].frameY = (short)(j * 18);
 						}
 					}
 				}
 				break;
 			}
 			// Spike-trap count is about 1.1 per room, varied by up to 25 percent.
-			float num95 = (float)num2 * 1.1f;
-			num95 *= 1f + (float)WorldGen.genRand.Next(-25, 26) * 0.01f;
-			int num96 = 0;
-			while (num95 > 0f)
+			float spikeTraps = roomCount * 1.1f;
+			spikeTraps *= 1f + WorldGen.genRand.Next(-25, 26) * 0.01f;
+			int misses = 0;
+			while (spikeTraps > 0f)
 			{
-				num96++;
-				int num97 = WorldGen.genRand.Next(num2);
-				int num98 = WorldGen.genRand.Next(array[num97].X, array[num97].X + array[num97].Width);
-				int num99 = WorldGen.genRand.Next(array[num97].Y, array[num97].Y + array[num97].Height);
-				if (Main.tile[num98, num99].wall == 87 && !Main.tile[num98, num99].active())
+				misses++;
+				int r = WorldGen.genRand.Next(roomCount);
+				int spotX = WorldGen.genRand.Next(rooms[r].X, rooms[r].X + rooms[r].Width);
+				int spotY = WorldGen.genRand.Next(rooms[r].Y, rooms[r].Y + rooms[r].Height);
+				if (Main.tile[spotX, spotY].wall == 87 && !Main.tile[spotX, spotY].active())
 				{
-					bool flag11 = false;
+					bool placed = false;
 					if (WorldGen.genRand.Next(2) == 0)
 					{
-						int num100 = 1;
+						int step = 1;
 						if (WorldGen.genRand.Next(2) == 0)
 						{
-							num100 = -1;
+							step = -1;
 						}
 						// Moves from an empty temple tile to the nearest solid floor or ceiling,
 						// then steps back one to the open side.
-						while (!Main.tile[num98, num99].active())
+						while (!Main.tile[spotX, spotY].active())
 						{
-							num99 += num100;
+							spotY += step;
 						}
-						num99 -= num100;
-						int num101 = WorldGen.genRand.Next(2);
-						int num102 = WorldGen.genRand.Next(3, 10);
-						bool flag12 = true;
+						spotY -= step;
+						int alternate = WorldGen.genRand.Next(2);
+						int radius = WorldGen.genRand.Next(3, 10);
+						bool clear = true;
 						// Skips the spot if any door (type 10) lies within the square, so doorways
 						// stay free of spikes.
-						for (int j = num98 - num102; j < num98 + num102; j++)
+						for (int j = spotX - radius; j < spotX + radius; j++)
 						{
-							for (int k = num99 - num102; k < num99 + num102; k++)
+							for (int k = spotY - radius; k < spotY + radius; k++)
 							{
 								if (Main.tile[j, k].active() && Main.tile[j, k].type == 10)
 								{
-									flag12 = false;
+									clear = false;
 									break;
 								}
 							}
 						}
-						if (flag12)
+						if (clear)
 						{
-							for (int n = num98 - num102; n < num98 + num102; n++)
+							for (int i = spotX - radius; i < spotX + radius; i++)
 							{
-								for (int num103 = num99 - num102; num103 < num99 + num102; num103++)
+								for (int j = spotY - radius; j < spotY + radius; j++)
 								{
 									// Converts exposed brick facing the open side into spikes, and
 									// also alternates one neighbour above or below (or left or
 									// right) into spikes.
-									if (WorldGen.SolidTile(n, num103) && Main.tile[n, num103].type != 232 && !WorldGen.SolidTile(n, num103 - num100))
+									if (WorldGen.SolidTile(i, j) && Main.tile[i, j].type != 232 && !WorldGen.SolidTile(i, j - step))
 									{
-										Main.tile[n, num103].type = 232;
-										flag11 = true;
-										if (num101 == 0)
+										Main.tile[i, j].type = 232;
+										placed = true;
+										if (alternate == 0)
 										{
-											Main.tile[n, num103 - 1].type = 232;
-											Main.tile[n, num103 - 1].active(true);
+											Main.tile[i, j - 1].type = 232;
+											Main.tile[i, j - 1].active(true);
 										}
 										else
 										{
-											Main.tile[n, num103 + 1].type = 232;
-											Main.tile[n, num103 + 1].active(true);
+											Main.tile[i, j + 1].type = 232;
+											Main.tile[i, j + 1].active(true);
 										}
-										num101++;
-										if (num101 > 1)
+										alternate++;
+										if (alternate > 1)
 										{
-											num101 = 0;
+											alternate = 0;
 										}
 									}
 								}
 							}
 						}
-						if (flag11)
+						if (placed)
 						{
-							num96 = 0;
-							num95 -= 1f;
+							misses = 0;
+							spikeTraps -= 1f;
 						}
 					}
 					else
 					{
-						int num104 = 1;
+						int step = 1;
 						if (WorldGen.genRand.Next(2) == 0)
 						{
-							num104 = -1;
+							step = -1;
 						}
-						while (!Main.tile[num98, num99].active())
+						while (!Main.tile[spotX, spotY].active())
 						{
-							num98 += num104;
+							spotX += step;
 						}
-						num98 -= num104;
-						int num107 = WorldGen.genRand.Next(2);
-						int num108 = WorldGen.genRand.Next(3, 10);
-						bool flag13 = true;
-						for (int num109 = num98 - num108; num109 < num98 + num108; num109++)
+						spotX -= step;
+						int alternate = WorldGen.genRand.Next(2);
+						int radius = WorldGen.genRand.Next(3, 10);
+						bool clear = true;
+						for (int i = spotX - radius; i < spotX + radius; i++)
 						{
-							for (int num110 = num99 - num108; num110 < num99 + num108; num110++)
+							for (int j = spotY - radius; j < spotY + radius; j++)
 							{
-								if (Main.tile[num109, num110].active() && Main.tile[num109, num110].type == 10)
+								if (Main.tile[i, j].active() && Main.tile[i, j].type == 10)
 								{
-									flag13 = false;
+									clear = false;
 									break;
 								}
 							}
 						}
-						if (flag13)
+						if (clear)
 						{
-							for (int num111 = num98 - num108; num111 < num98 + num108; num111++)
+							for (int i = spotX - radius; i < spotX + radius; i++)
 							{
-								for (int num112 = num99 - num108; num112 < num99 + num108; num112++)
+								for (int j = spotY - radius; j < spotY + radius; j++)
 								{
-									if (WorldGen.SolidTile(num111, num112) && Main.tile[num111, num112].type != 232 && !WorldGen.SolidTile(num111 - num104, num112))
+									if (WorldGen.SolidTile(i, j) && Main.tile[i, j].type != 232 && !WorldGen.SolidTile(i - step, j))
 									{
-										Main.tile[num111, num112].type = 232;
-										flag11 = true;
-										if (num107 == 0)
+										Main.tile[i, j].type = 232;
+										placed = true;
+										if (alternate == 0)
 										{
-											Main.tile[num111 - 1, num112].type = 232;
-											Main.tile[num111 - 1, num112].active(true);
+											Main.tile[i - 1, j].type = 232;
+											Main.tile[i - 1, j].active(true);
 										}
 										else
 										{
-											Main.tile[num111 + 1, num112].type = 232;
-											Main.tile[num111 + 1, num112].active(true);
+											Main.tile[i + 1, j].type = 232;
+											Main.tile[i + 1, j].active(true);
 										}
-										num107++;
-										if (num107 > 1)
+										alternate++;
+										if (alternate > 1)
 										{
-											num107 = 0;
+											alternate = 0;
 										}
 									}
 								}
 							}
 						}
-						if (flag11)
+						if (placed)
 						{
-							num96 = 0;
-							num95 -= 1f;
+							misses = 0;
+							spikeTraps -= 1f;
 						}
 					}
 				}
 				// After 1000 failed tries in a row one trap is dropped from the budget so the loop
 				// always ends.
-				if (num96 > 1000)
+				if (misses > 1000)
 				{
-					num96 = 0;
-					num95 -= 1f;
+					misses = 0;
+					spikeTraps -= 1f;
 				}
 			}
-			WorldGen.tLeft = num55;
-			WorldGen.tRight = num56;
-			WorldGen.tTop = num57;
-			WorldGen.tBottom = num58;
-			WorldGen.tRooms = num2;
+			WorldGen.tLeft = templeLeft;
+			WorldGen.tRight = templeRight;
+			WorldGen.tTop = templeTop;
+			WorldGen.tBottom = templeBottom;
+			WorldGen.tRooms = roomCount;
 		}
 		/// <summary>
 		/// Second pass over the bounds saved by makeTemple; it relies on tLeft, tRight, tTop,
@@ -1174,159 +1173,157 @@ namespace Terraria
 		/// </summary>
 		public static void templePart2()
 		{
-			int num = WorldGen.tLeft;
-			int num2 = WorldGen.tRight;
-			int num3 = WorldGen.tTop;
-			int num4 = WorldGen.tBottom;
-			int num5 = WorldGen.tRooms;
-			float num6 = (float)num5 * 1.9f;
-			num6 *= 1f + (float)WorldGen.genRand.Next(-15, 16) * 0.01f;
-			int num7 = 0;
-			while (num6 > 0f)
+			int left = WorldGen.tLeft;
+			int right = WorldGen.tRight;
+			int top = WorldGen.tTop;
+			int bottom = WorldGen.tBottom;
+			int roomCount = WorldGen.tRooms;
+			float toPlace = roomCount * 1.9f;
+			toPlace *= 1f + WorldGen.genRand.Next(-15, 16) * 0.01f;
+			int misses = 0;
+			while (toPlace > 0f)
 			{
-				int num8 = WorldGen.genRand.Next(num, num2);
-				int num9 = WorldGen.genRand.Next(num3, num4);
-				if (Main.tile[num8, num9].wall == 87 && !Main.tile[num8, num9].active())
+				int spotX = WorldGen.genRand.Next(left, right);
+				int spotY = WorldGen.genRand.Next(top, bottom);
+				if (Main.tile[spotX, spotY].wall == 87 && !Main.tile[spotX, spotY].active())
 				{
-					if (WorldGen.mayanTrap(num8, num9))
+					if (WorldGen.mayanTrap(spotX, spotY))
 					{
-						num6 -= 1f;
-						num7 = 0;
+						toPlace -= 1f;
+						misses = 0;
 					}
 					else
 					{
-						num7++;
+						misses++;
 					}
 				}
 				else
 				{
-					num7++;
+					misses++;
 				}
 				// After 100 consecutive misses one trap is dropped from the budget, so the loop is
 				// bounded.
-				if (num7 > 100)
+				if (misses > 100)
 				{
-					num7 = 0;
-					num6 -= 1f;
+					misses = 0;
+					toPlace -= 1f;
 				}
 			}
 			// Spikes are made non-solid while chests and furniture are placed and restored to
 			// solid at the end.
 			Main.tileSolid[232] = false;
-			float num10 = (float)num5 * 0.35f;
-			num10 *= 1f + (float)WorldGen.genRand.Next(-15, 16) * 0.01f;
-			int num11 = 1293;
-			num7 = 0;
-			while (num10 > 0f)
+			float chests = roomCount * 0.35f;
+			chests *= 1f + WorldGen.genRand.Next(-15, 16) * 0.01f;
+			int contain = 1293;
+			misses = 0;
+			while (chests > 0f)
 			{
-				int num12 = WorldGen.genRand.Next(num, num2);
-				int num13 = WorldGen.genRand.Next(num3, num4);
-				if (Main.tile[num12, num13].wall == 87 && !Main.tile[num12, num13].active() && WorldGen.AddBuriedChest(num12, num13, num11, true, 16))
+				int spotX = WorldGen.genRand.Next(left, right);
+				int spotY = WorldGen.genRand.Next(top, bottom);
+				if (Main.tile[spotX, spotY].wall == 87 && !Main.tile[spotX, spotY].active() && WorldGen.AddBuriedChest(spotX, spotY, contain, true, 16))
 				{
-					num10 -= 1f;
-					num7 = 0;
+					chests -= 1f;
+					misses = 0;
 				}
-				num7++;
+				misses++;
 				// Chest placement gives up after 10000 consecutive tries with no success.
-				if (num7 > 10000)
+				if (misses > 10000)
 				{
 					break;
 				}
 			}
-			num6 = (float)num5 * 1.25f;
-			num6 *= 1f + (float)WorldGen.genRand.Next(-25, 36) * 0.01f;
-			num7 = 0;
-			while (num6 > 0f)
+			toPlace = roomCount * 1.25f;
+			toPlace *= 1f + WorldGen.genRand.Next(-25, 36) * 0.01f;
+			misses = 0;
+			while (toPlace > 0f)
 			{
-				num7++;
-				int num14 = WorldGen.genRand.Next(num, num2);
-				int num15 = WorldGen.genRand.Next(num3, num4);
-				if (Main.tile[num14, num15].wall == 87 && !Main.tile[num14, num15].active())
+				misses++;
+				int spotX = WorldGen.genRand.Next(left, right);
+				int spotY = WorldGen.genRand.Next(top, bottom);
+				if (Main.tile[spotX, spotY].wall == 87 && !Main.tile[spotX, spotY].active())
 				{
-					int num16 = num14;
-					int num17 = num15;
-					while (!Main.tile[num16, num17].active())
+					int floorY = spotY;
+					while (!Main.tile[spotX, floorY].active())
 					{
-						num17++;
+						floorY++;
 						// Stops the downward search at the temple bottom; a spot with no floor
 						// within bounds is skipped.
-						if (num17 > num4)
+						if (floorY > bottom)
 						{
 							break;
 						}
 					}
-					num17--;
-					if (num17 <= num4)
+					floorY--;
+					if (floorY <= bottom)
 					{
-						WorldGen.PlaceTile(num16, num17, 105, true, false, -1, WorldGen.genRand.Next(43, 46));
-						if (Main.tile[num16, num17].type == 105)
+						WorldGen.PlaceTile(spotX, floorY, 105, true, false, -1, WorldGen.genRand.Next(43, 46));
+						if (Main.tile[spotX, floorY].type == 105)
 						{
-							num6 -= 1f;
+							toPlace -= 1f;
 						}
 					}
 				}
-				if (num7 > 10000)
+				if (misses > 10000)
 				{
 					break;
 				}
 			}
-			num6 = (float)num5 * 1.35f;
-			num6 *= 1f + (float)WorldGen.genRand.Next(-15, 26) * 0.01f;
-			num7 = 0;
-			while (num6 > 0f)
+			toPlace = roomCount * 1.35f;
+			toPlace *= 1f + WorldGen.genRand.Next(-15, 26) * 0.01f;
+			misses = 0;
+			while (toPlace > 0f)
 			{
-				num7++;
-				int num18 = WorldGen.genRand.Next(num, num2);
-				int num19 = WorldGen.genRand.Next(num3, num4);
-				if (Main.tile[num18, num19].wall == 87 && !Main.tile[num18, num19].active())
+				misses++;
+				int spotX = WorldGen.genRand.Next(left, right);
+				int spotY = WorldGen.genRand.Next(top, bottom);
+				if (Main.tile[spotX, spotY].wall == 87 && !Main.tile[spotX, spotY].active())
 				{
-					int num20 = num18;
-					int num21 = num19;
-					while (!Main.tile[num20, num21].active())
+					int floorY = spotY;
+					while (!Main.tile[spotX, floorY].active())
 					{
-						num21++;
-						if (num21 > num4)
+						floorY++;
+						if (floorY > bottom)
 						{
 							break;
 						}
 					}
-					num21--;
-					if (num21 <= num4)
+					floorY--;
+					if (floorY <= bottom)
 					{
-						int num22 = WorldGen.genRand.Next(3);
-						if (num22 == 0)
+						int furniture = WorldGen.genRand.Next(3);
+						if (furniture == 0)
 						{
-							WorldGen.PlaceTile(num20, num21, 18, true, false, -1, 10);
-							if (Main.tile[num20, num21].type == 18)
+							WorldGen.PlaceTile(spotX, floorY, 18, true, false, -1, 10);
+							if (Main.tile[spotX, floorY].type == 18)
 							{
-								num6 -= 1f;
+								toPlace -= 1f;
 							}
 						}
 						else
 						{
-							if (num22 == 1)
+							if (furniture == 1)
 							{
-								WorldGen.PlaceTile(num20, num21, 14, true, false, -1, 9);
-								if (Main.tile[num20, num21].type == 14)
+								WorldGen.PlaceTile(spotX, floorY, 14, true, false, -1, 9);
+								if (Main.tile[spotX, floorY].type == 14)
 								{
-									num6 -= 1f;
+									toPlace -= 1f;
 								}
 							}
 							else
 							{
-								if (num22 == 2)
+								if (furniture == 2)
 								{
-									WorldGen.PlaceTile(num20, num21, 15, true, false, -1, 12);
-									if (Main.tile[num20, num21].type == 15)
+									WorldGen.PlaceTile(spotX, floorY, 15, true, false, -1, 12);
+									if (Main.tile[spotX, floorY].type == 15)
 									{
-										num6 -= 1f;
+										toPlace -= 1f;
 									}
 								}
 							}
 						}
 					}
 				}
-				if (num7 > 10000)
+				if (misses > 10000)
 				{
 					break;
 				}
@@ -1339,7 +1336,7 @@ namespace Terraria
 		/// </summary>
 		public static void dWallOut(int x, int y, int wall)
 		{
-			if (!WorldGen.SolidTile(x, y) && (int)Main.tile[x, y].wall != wall && Main.tile[x, y].wall > 0)
+			if (!WorldGen.SolidTile(x, y) && Main.tile[x, y].wall != wall && Main.tile[x, y].wall > 0)
 			{
 				WorldGen.dWallCount++;
 				// After 1000 painted tiles the fill stops and marks the run broken, which bounds
@@ -1351,19 +1348,19 @@ namespace Terraria
 					return;
 				}
 				Main.tile[x, y].wall = (byte)wall;
-				if ((int)Main.tile[x - 1, y].wall != wall)
+				if (Main.tile[x - 1, y].wall != wall)
 				{
 					WorldGen.dWallOut(x - 1, y, wall);
 				}
-				if ((int)Main.tile[x + 1, y].wall != wall)
+				if (Main.tile[x + 1, y].wall != wall)
 				{
 					WorldGen.dWallOut(x + 1, y, wall);
 				}
-				if ((int)Main.tile[x, y - 1].wall != wall)
+				if (Main.tile[x, y - 1].wall != wall)
 				{
 					WorldGen.dWallOut(x, y - 1, wall);
 				}
-				if ((int)Main.tile[x, y + 1].wall != wall)
+				if (Main.tile[x, y + 1].wall != wall)
 				{
 					WorldGen.dWallOut(x, y + 1, wall);
 					return;
